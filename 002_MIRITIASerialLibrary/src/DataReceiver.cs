@@ -137,7 +137,7 @@ namespace MIRITIA.SerialLibrary
 
                     m_ConnectStatus = true;
                 }
-            } catch ( System.IO.IOException e ) {
+            } catch ( System.Exception e ) when ( e is System.IO.IOException || e is UnauthorizedAccessException ) {
                 // Serial通訊異常錯誤訊息（沒有Serial使用）
                 Debug.Log (e.Message);
                 m_ConnectStatus = false;
