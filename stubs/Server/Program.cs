@@ -8,6 +8,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Threading;
 using Row = System.Collections.Generic.Dictionary<string, string>;
@@ -191,7 +192,7 @@ namespace Server
 
         static string OrFalse(List<Row> rows) { return rows.Count == 0 ? "false" : Json(rows); }
 
-        static string Json(List<Row> rows) { return JsonSerializer.Serialize(rows); }
+        static string Json(List<Row> rows) { return JsonSerializer.Serialize(rows, new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }); }
 
         /// A blank (white) PNG of the asked size, the renderer's plain stand-in.
         public static byte[] BlankPng(int width, int height)
