@@ -50,7 +50,7 @@ public static class Program
         }
         catch (Exception e)
         {
-            return "error: " + e.Message + "\n";
+            return "error: " + (e.InnerException ?? e).Message + "\n";
         }
         Player.Run(0.5f);
         return output.ToString();
@@ -60,7 +60,7 @@ public static class Program
     static GameObject Find(string path)
     {
         GameObject found = null;
-        foreach (var part in path.Split('/'))
+        foreach (var part in path.Trim('/').Split('/'))
         {
             var name = part.Split('#');
             var candidates = (found == null ? Player.SceneObjects().Where(o => o.transform.parent == null)

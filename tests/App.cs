@@ -42,7 +42,39 @@ public sealed class App : IDisposable
 
     public string Do(params string[] lines) { return string.Concat(lines.Select(Program.Execute)); }
 
-    public string Show(string path) { return Program.Execute("show " + path); }
+    /// What the screen shows under path, a line an object, without the indentation.
+    public string Show(string path) { return string.Join("\n", Program.Execute("show " + path).Split('\n').Select(l => l.Trim())); }
+
+    /// Posts a form to the server stand-in as the app would, for what a test needs to be there already.
+    public string Post(string path, params string[] pairs)
+    {
+        var form = new System.Collections.Generic.Dictionary<string, string>();
+        for (int i = 0; i < pairs.Length; i += 2) form[pairs[i]] = pairs[i + 1];
+        return Server.Answer(path, form);
+    }
+
+    public static string Day(int fromToday) { return DateTime.Today.AddDays(fromToday).ToString("yyyy-MM-dd"); }
+
+    /// A work of the CEO "boss" in region 3-1 (2 cars, 5 loads, 150000 a load unless told).
+    public void Work(string id, string start, string car = "2", string carry2 = "17:00", string user = "boss")
+    {
+        Post("/Work_list.php", "waypoint", "work_add", "work_id", id, "user_id", user, "work_name", "LeeCo_" + id, "work_addr", "Daejeon_Road",
+            "work_start", start, "work_end", start, "work_sec0", "3-1", "work_sec1", "4.대전,세종", "work_sec2", "논산계룡", "carry_time", "8:30",
+            "carry2_time", carry2, "work_peono", "042-333", "work_car", car, "work_cash", "2", "work_cnt", "5", "work_amount", "",
+            "work_money", "150000", "work_memo", "memo " + id, "work_date", start);
+    }
+
+    public void Driver(string id, string position = null)
+    {
+        Post("/User_info.php", "waypoint", "driver_input", "user_id", id, "user_pw", "pw", "user_name", "N" + id, "user_phone", "P" + id,
+            "user_carno", "C" + id, "user_caryear", "2015", "user_part", "mixer", "user_sec", "3-1", "user_sec1", "4", "user_sec2", "1", "user_joindate", "");
+        if (position != null) Post("/User_info.php", "waypoint", "lat_lon", "user_id", id, "user_gps", position, "gps_date", "");
+    }
+
+    public void Sign(string work, string driver, string sign)
+    {
+        Post("/Driver_record.php", "waypoint", "request_work", "work_id", work, "user_id", driver, "work_sign", sign, "sign_date", "", "carry_cnt", "5", "carry_end", "");
+    }
 
     public void Dispose()
     {

@@ -128,7 +128,7 @@ public class StartTests
             app.LogIn("boss");
             app.Do("press UIManager BackLogin_");
             app.Restart();
-            Assert.Contains("ID [boss]\n    PW [pw]\n    Toggle (on)", app.Show("Canvas"));
+            Assert.Contains("ID [boss]\nPW [pw]\nToggle (on)", app.Show("Canvas"));
 
             app.Do("toggle Canvas/Login_/Toggle off");
             app.LogIn("boss");

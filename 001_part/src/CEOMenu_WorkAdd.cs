@@ -318,8 +318,8 @@ public class CEOMenu_WorkAdd : MonoBehaviour
         workDate[3].value = Convert.ToInt32(dateNowY) - 2010;
         workDate[1].value = Convert.ToInt32(dateNowM) - 1;
         workDate[4].value = Convert.ToInt32(dateNowM) - 1;
-        workDate[2].value = Convert.ToInt32(dateNowD);
-        workDate[5].value = Convert.ToInt32(dateNowD);
+        workDate[2].value = Convert.ToInt32(dateNowD) - 1;
+        workDate[5].value = Convert.ToInt32(dateNowD) - 1;
 
         workName1.text = DataClass.user_name;
         workPeono.text = DataClass.ceo_peono;
@@ -1461,7 +1461,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
         {
             string[] temp = r_carry_time[0].Split(':');
             workTime[0].value = Convert.ToInt32(temp[0]);
-            workTime[1].value = Convert.ToInt32(temp[1]) / 10;
+            workTime[1].value = Convert.ToInt32(temp[1]) / 10 + 1;
         }
         if (r_carry_time2 != null)
         {
@@ -1469,7 +1469,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
             {
                 string[] temp = r_carry_time2[0].Split(':');
                 workTime[2].value = Convert.ToInt32(temp[0]);
-                workTime[3].value = Convert.ToInt32(temp[1]) / 10;
+                workTime[3].value = Convert.ToInt32(temp[1]) / 10 + 1;
             }
             else if (r_carry_time2[0] == "00:00:00")
             {
