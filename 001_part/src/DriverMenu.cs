@@ -522,7 +522,7 @@ public class DriverMenu : MonoBehaviour {
             Debug.Log("대기중인 공사현장 없음");
         }
           //view.cs배열에 전달 및 정리끝
-       
+        WorkZoneView();
     }
     //---------대기중인 현장 End---------In The PHP    driver app List [대기중인 공사현장 리스트]---------
     //-----------------Driver_workzonApprove List Va button [대기중인 공사현장 리스트] End-----------------
