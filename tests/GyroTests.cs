@@ -1,0 +1,69 @@
+// Job 26: the serial gyro library against the device stand-in (stubs/gyro-device.sh).
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using MIRITIA.SerialLibrary;
+using Xunit;
+
+public class GyroTests : IDisposable
+{
+    readonly string folder = Directory.CreateTempSubdirectory("gyro").FullName;
+    readonly string previous = Directory.GetCurrentDirectory();
+
+    public GyroTests() { Directory.SetCurrentDirectory(folder); }
+
+    public void Dispose()
+    {
+        Directory.SetCurrentDirectory(previous);
+        Directory.Delete(folder, true);
+    }
+
+    static string Script()
+    {
+        var dir = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(dir.FullName, "Project.slnx"))) dir = dir.Parent;
+        return Path.Combine(dir.FullName, "stubs", "gyro-device.sh");
+    }
+
+    [Fact]
+    public void ValuesFollowTheDeviceAfterCalibration()
+    {
+        var port = Path.Combine(folder, "port");
+        File.WriteAllLines("Serial Config.txt", new[] { "PORT=" + port, "BAUD=115200" });
+        var device = Process.Start(new ProcessStartInfo("bash", new[] { Script(), port }) { RedirectStandardInput = true });
+        for (int i = 0; i < 100 && !File.Exists(port); i++) Thread.Sleep(50);
+        foreach (var line in new[] { "10,5", "10,5", "10,5" }) device.StandardInput.WriteLine(line);
+        var gyro = new GyroController();
+        gyro.Gyro_Start();
+        var sending = true;
+        var writer = Task.Run(() => { while (sending) { device.StandardInput.WriteLine("12.5,8"); device.StandardInput.Flush(); Thread.Sleep(20); } });
+        for (int i = 0; i < 100 && gyro.LastPitch != 3f; i++) Thread.Sleep(50);
+        Assert.Equal(3f, gyro.LastPitch);
+        Assert.Equal(2.5f, gyro.LastRoll);
+        gyro.Gyro_Quit();
+        sending = false;
+        writer.Wait();
+        device.StandardInput.Close();
+        device.WaitForExit();
+    }
+
+    [Fact]
+    public void MissingConfigIsWrittenAndMissingPortIsLoggedAndStopsReading()
+    {
+        var log = new StringWriter();
+        var error = Console.Error;
+        Console.SetError(log);
+        try
+        {
+            var gyro = new GyroController();
+            gyro.Gyro_Start();
+            gyro.Gyro_Quit();
+        }
+        finally { Console.SetError(error); }
+        Assert.Equal(new[] { "PORT=COM8", "BAUD=115200", "PitchMaxLeft=15", "PitchMaxRight=-9", "RollMaxUp=15", "RollMaxDown=-9" }, File.ReadAllLines("Serial Config.txt"));
+        Assert.Contains("COM8", log.ToString());
+        Assert.Contains("Program QUIT", log.ToString());
+    }
+}
