@@ -117,7 +117,9 @@ public class DriverTests
             Assert.Contains("\"2025-03-20\"", list);
             Assert.DoesNotContain("\"2025-01-05\"", list);
 
-            app.Do("press " + Menu + " AllReset", "type " + Filter + "reminameInputfield Park", "press " + Menu + " SearchButton");
+            app.Do("press " + Menu + " AllReset", "type " + Filter + "reminameInputfield eeC", "press " + Menu + " SearchButton");
+            Assert.Equal(3, app.Show(history).Split("HistoryItem").Length - 1);
+            app.Do("type " + Filter + "reminameInputfield Park", "press " + Menu + " SearchButton");
             Assert.DoesNotContain("HistoryItem", app.Show(history));
         }
     }
