@@ -147,9 +147,7 @@ namespace UnityEngine
         internal GameObject go;
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
-        public string tag { get { return go.tag; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
     }
 
     public class Transform : Component
@@ -200,8 +198,5 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
+    public class Behaviour : Component { }
 }

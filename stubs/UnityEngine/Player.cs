@@ -82,8 +82,8 @@ namespace UnityEngine
         static readonly List<Coroutine> running = new List<Coroutine>();
         static KeyCode? keyUp, nextKeyUp;
 
-        public static int frameCount { get; private set; }
-        public static float time { get; private set; }
+        static int frameCount;
+        static float time;
         /// The object the event system has selected; it gets OnUpdateSelected every frame.
         public static GameObject selected;
         /// Set by Application.Quit.

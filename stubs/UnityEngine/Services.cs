@@ -150,14 +150,13 @@ namespace UnityEngine
 
     /// A real HTTP GET (or a url-encoded POST with a form). A failed request gives error and empty
     /// text. UNITY_WWW_HOSTS ("host=http://127.0.0.1:port,...") sends a host's requests elsewhere.
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
         public string text { get; private set; } = "";
         public string error { get; private set; }
-        public byte[] bytes { get; private set; } = new byte[0];
-        public bool isDone { get { return true; } }
+        byte[] bytes = new byte[0];
         public Texture2D texture { get { return Texture2D.FromPng(bytes); } }
 
         public WWW(string url) : this(url, null) { }
@@ -190,7 +189,5 @@ namespace UnityEngine
                 if (entry[0].Trim() == uri.Host) return entry[1].Trim().TrimEnd('/') + uri.PathAndQuery;
             return url;
         }
-
-        public void Dispose() { }
     }
 }

@@ -94,9 +94,7 @@ namespace UnityEngine.EventSystems
         public GameObject selectedObject { get; set; }
     }
 
-    public interface IEventSystemHandler { }
-
-    public interface IUpdateSelectedHandler : IEventSystemHandler
+    public interface IUpdateSelectedHandler
     {
         void OnUpdateSelected(BaseEventData eventData);
     }
