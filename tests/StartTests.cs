@@ -1,19 +1,11 @@
 // Jobs 1-9: start, log in, remember login, sign-up, ID check, back and log out, quit, info menu.
-using System.Collections.Generic;
 using Xunit;
 
 public class StartTests
 {
-    static Dictionary<string, string> Form(params string[] pairs)
-    {
-        var form = new Dictionary<string, string>();
-        for (int i = 0; i < pairs.Length; i += 2) form[pairs[i]] = pairs[i + 1];
-        return form;
-    }
-
     static string LoginState(App app, string id)
     {
-        return app.Server.Answer("/Login.php", Form("key", "logincheck", "user_id", id));
+        return app.Post("/Login.php", "key", "logincheck", "user_id", id);
     }
 
     [Fact]
@@ -46,7 +38,7 @@ public class StartTests
             app.Do("press UIManager BackButton_System");
             app.SignUpDriver("kim");
             Assert.Contains("Login_", app.Show("Canvas"));
-            Assert.Contains("\"user_sec\":\"3-1\"", app.Server.Answer("/Login.php", Form("key", "login", "user_id", "kim", "user_pw", "pw")));
+            Assert.Contains("\"user_sec\":\"3-1\"", app.Post("/Login.php", "key", "login", "user_id", "kim", "user_pw", "pw"));
         }
     }
 
@@ -60,7 +52,7 @@ public class StartTests
             Assert.Contains("비밀번호 와 확인 이 일치함.", app.Show(Steps.Ceo + "ceoAddHelp"));
             app.Do("press UIManager BackButton_System");
             app.SignUpCeo("boss");
-            var login = app.Server.Answer("/Login.php", Form("key", "login", "user_id", "boss", "user_pw", "pw"));
+            var login = app.Post("/Login.php", "key", "login", "user_id", "boss", "user_pw", "pw");
             Assert.Contains("\"ceo_addr\":\"Daejeon\"", login);
             Assert.Contains("\"user_sec1\":\"4.대전,세종\"", login);
         }
@@ -92,7 +84,7 @@ public class StartTests
             app.LogIn("kim");
             Assert.Contains("Title \"운송자 메뉴\"", app.Show("Canvas"));
             Assert.Contains("DriverMenu_", app.Show("Canvas"));
-            Assert.Equal("[{\"user_gps\":\"36.35_127.38\"}]", app.Server.Answer("/User_info.php", Form("waypoint", "driver_gps", "user_id", "kim")));
+            Assert.Equal("[{\"user_gps\":\"36.35_127.38\"}]", app.Post("/User_info.php", "waypoint", "driver_gps", "user_id", "kim"));
 
             app.Restart();
             app.LogIn("boss");
