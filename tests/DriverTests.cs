@@ -142,7 +142,9 @@ public class DriverTests
             const string panel = Menu + "/driverInfoMenu_[2]";
             app.Do("location 37.5 127.25", "press UIManager Driver_UI_System 3", "press " + panel + " StartGPS");
             Assert.Contains("location_text \"37.5   /     127.25\"\nmapImage texture 600x600", app.Show(panel));
-            app.Do("press " + panel + " StopGps");
+            app.Do("location 36.25 128.5", "wait 1");
+            Assert.Contains("location_text \"36.25   /     128.5\"\nmapImage texture 600x600", app.Show(panel));
+            app.Do("press " + panel + " StopGps", "wait 1");
             Assert.Contains("mapImage texture 64x64", app.Show(panel));
         }
     }

@@ -50,11 +50,12 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            if (method == null || !typeof(IEnumerator).IsAssignableFrom(method.ReturnType))
+            if (method == null)
             {
                 Debug.Log("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
+            if (!typeof(IEnumerator).IsAssignableFrom(method.ReturnType)) { method.Invoke(this, null); return null; }
             return Begin((IEnumerator)method.Invoke(this, null), methodName);
         }
 
