@@ -87,6 +87,9 @@ public class DriverTests
             Assert.Contains("\"approved\"", list);
             Assert.DoesNotContain("\"cancelled\"", list);
             Assert.DoesNotContain("\"other\"", list);
+            Assert.Contains("driverViewItemText[7] \"1\"\ndriverViewItemText[8] \"3-1\"", Row(list, "approved"));
+            Assert.Contains("driverViewItem[5]\n", Row(list, "approved"));
+            Assert.Contains("driverViewItem[3]\nText \"요 청 중\"", Row(list, "asked"));
         }
     }
 

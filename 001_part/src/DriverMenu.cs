@@ -2,7 +2,7 @@
  * Runs the driver screens by posting forms to the server's PHP endpoints and parsing the JSON
  * replies with MiniJSON into parallel list fields. It then builds list rows by writing one row's
  * values into shared template Text slots and cloning the d_item or driverInfoItem_D prefab. The
- * work-site path goes WorkZonListButtonPlay, then the three requests in Driver_workzonlist, then
+ * work-site path goes WorkZonListButtonPlay, then the three requests in Driver_workzonlist (two of them in Driver_WorkCheck), then
  * WorkZoneView. Index i in every D_work_* list means the same site. ListReSet must run before a
  * new fetch because the lists only grow and are indexed together. A separate coroutine reports the
  * device position, and DriverInfoLink builds the approved-work and earnings history with optional
@@ -396,6 +396,15 @@ public class DriverMenu : MonoBehaviour {
         }
 
 
+        yield return StartCoroutine(Driver_WorkCheck());
+
+        WorkZoneView();                                                  // workzone [view.cs]
+    }
+
+    // The driver's applications and the approved counts, which WorkZoneView matches to each row;
+    // both site lists run it before WorkZoneView.
+    IEnumerator Driver_WorkCheck()
+    {
         //view.cs 신청 관련 작업
         WWWForm durl = new WWWForm();                                       // waypoint details => (user_id)
         // Fetches every application by this user, with its work_sign status, for matching in
@@ -454,8 +463,6 @@ public class DriverMenu : MonoBehaviour {
             Debug.Log("권역권안의 New 공사현장 발견!");
         }
         //공사현장 신청 인원 카운트 끝
-
-        WorkZoneView();                                                  // workzone [view.cs]
     }
     //---------공사현장 LIST Link-----In The PHP   WorkZonList [공사현장 리스트]-------------
     //------------------Work zon list [공사현장 리스트] End-------------------
@@ -499,7 +506,7 @@ public class DriverMenu : MonoBehaviour {
                 D_work_id.Add((string)data["work_id"]);
                 D_work_name.Add((string)data["work_name"]);
                 D_work_addr.Add((string)data["work_addr"]);
-                D_work_sec0.Add((string)data["work_sec1"]);
+                D_work_sec0.Add((string)data["work_sec0"]);
                 D_work_sec1.Add((string)data["work_sec1"]);
                 D_work_sec2.Add((string)data["work_sec2"]);
                 // Unlike Driver_workzonlist, every field here uses a string cast, so a numeric
@@ -522,6 +529,7 @@ public class DriverMenu : MonoBehaviour {
             Debug.Log("대기중인 공사현장 없음");
         }
           //view.cs배열에 전달 및 정리끝
+        yield return StartCoroutine(Driver_WorkCheck());
         WorkZoneView();
     }
     //---------대기중인 현장 End---------In The PHP    driver app List [대기중인 공사현장 리스트]---------
