@@ -2,7 +2,7 @@
  * Runs the driver screens by posting forms to the server's PHP endpoints and parsing the JSON
  * replies with MiniJSON into parallel list fields. It then builds list rows by writing one row's
  * values into shared template Text slots and cloning the d_item or driverInfoItem_D prefab. The
- * work-site path goes WorkZonListButtonPlay, then the three requests in Driver_workzonlist (two of them in Driver_WorkCheck), then
+ * work-site path goes WorkZonListButtonPlay, then Driver_workzonlist and Driver_WorkCheck, then
  * WorkZoneView. Index i in every D_work_* list means the same site. ListReSet must run before a
  * new fetch because the lists only grow and are indexed together. A separate coroutine reports the
  * device position, and DriverInfoLink builds the approved-work and earnings history with optional

@@ -55,8 +55,8 @@ namespace UnityEngine
                 Debug.Log("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            if (!typeof(IEnumerator).IsAssignableFrom(method.ReturnType)) { method.Invoke(this, null); return null; }
-            return Begin((IEnumerator)method.Invoke(this, null), methodName);
+            // A method that is not a coroutine is only called.
+            return method.Invoke(this, null) is IEnumerator routine ? Begin(routine, methodName) : null;
         }
 
         /// Stops every coroutine of this behaviour that was started with that method name.
