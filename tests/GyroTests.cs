@@ -2,6 +2,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using MIRITIA.SerialLibrary;
@@ -34,7 +35,7 @@ public class GyroTests : IDisposable
         File.WriteAllLines("Serial Config.txt", new[] { "PORT=" + port, "BAUD=115200" });
         var device = Process.Start(new ProcessStartInfo("bash", new[] { Script(), port }) { RedirectStandardInput = true });
         for (int i = 0; i < 100 && !File.Exists(port); i++) Thread.Sleep(50);
-        foreach (var line in new[] { "10,5", "10,5", "10,5" }) device.StandardInput.WriteLine(line);
+        foreach (var line in new[] { "5", "10,5", "10,5", "10,5" }) device.StandardInput.WriteLine(line);
         var gyro = new GyroController();
         gyro.Gyro_Start();
         var sending = true;
@@ -43,27 +44,40 @@ public class GyroTests : IDisposable
         Assert.Equal(3f, gyro.LastPitch);
         Assert.Equal(2.5f, gyro.LastRoll);
         gyro.Gyro_Quit();
+        var pty = File.ResolveLinkTarget(port, true).FullName;
+        Assert.DoesNotContain(pty, Directory.GetFiles("/proc/self/fd").Select(fd => new FileInfo(fd).LinkTarget));
         sending = false;
         writer.Wait();
+        var silent = new GyroController();
+        silent.Gyro_Start();
+        Thread.Sleep(1000);
+        Assert.True(Task.Run(silent.Gyro_Quit).Wait(5000));
         device.StandardInput.Close();
         device.WaitForExit();
     }
 
     [Fact]
-    public void MissingConfigIsWrittenAndMissingPortIsLoggedAndStopsReading()
+    public void MissingConfigIsWrittenAndMissingOrEmptyPortIsLoggedAndStopsReading()
     {
-        var log = new StringWriter();
-        var error = Console.Error;
-        Console.SetError(log);
-        try
+        string StartAndQuit()
         {
-            var gyro = new GyroController();
-            gyro.Gyro_Start();
-            gyro.Gyro_Quit();
+            var log = new StringWriter();
+            var error = Console.Error;
+            Console.SetError(log);
+            try
+            {
+                var gyro = new GyroController();
+                gyro.Gyro_Start();
+                gyro.Gyro_Quit();
+            }
+            finally { Console.SetError(error); }
+            return log.ToString();
         }
-        finally { Console.SetError(error); }
+        var missing = StartAndQuit();
         Assert.Equal(new[] { "PORT=COM8", "BAUD=115200", "PitchMaxLeft=15", "PitchMaxRight=-9", "RollMaxUp=15", "RollMaxDown=-9" }, File.ReadAllLines("Serial Config.txt"));
-        Assert.Contains("COM8", log.ToString());
-        Assert.Contains("Program QUIT", log.ToString());
+        Assert.Contains("COM8", missing);
+        Assert.Contains("Program QUIT", missing);
+        File.WriteAllLines("Serial Config.txt", new[] { "PORT=", "BAUD=115200" });
+        Assert.Contains("PortName", StartAndQuit());
     }
 }

@@ -133,11 +133,12 @@ namespace MIRITIA.SerialLibrary
                     m_serial.DataBits = 8;      // Default
                     m_serial.Parity = Parity.None; // Default
                     m_serial.StopBits = StopBits.One;  // Default
+                    m_serial.ReadTimeout = 500;  // ReadLine ends with a TimeoutException, so Stop is seen without data
                     m_serial.Open ();
 
                     m_ConnectStatus = true;
                 }
-            } catch ( System.Exception e ) when ( e is System.IO.IOException || e is UnauthorizedAccessException ) {
+            } catch ( System.Exception e ) when ( e is System.IO.IOException || e is UnauthorizedAccessException || e is ArgumentException ) {
                 // Serial通訊異常錯誤訊息（沒有Serial使用）
                 Debug.Log (e.Message);
                 m_ConnectStatus = false;
@@ -210,7 +211,12 @@ namespace MIRITIA.SerialLibrary
                             ClosePort();
                         }
                     }
+                    catch ( System.Exception e ) when ( e is FormatException || e is IndexOutOfRangeException )
+                    {
+                        // a partial line (as right after the port opens): skip it
+                    }
                 }
+                ClosePort();
 
             }
         }
