@@ -132,6 +132,7 @@ public class DriverTests
     {
         using (var app = DriverLoggedIn())
         {
+            Assert.Equal("[{\"user_gps\":\"1_2\"}]", app.Post("/User_info.php", "waypoint", "driver_gps", "user_id", "kim"));
             app.Do("location 37.5 127.25", "press " + Menu + " DriverGPS_Start", "press " + Menu + " DriverGPS_Stop");
             Assert.Equal("[{\"user_gps\":\"37.5_127.25\"}]", app.Post("/User_info.php", "waypoint", "driver_gps", "user_id", "kim"));
         }
@@ -143,7 +144,9 @@ public class DriverTests
         using (var app = DriverLoggedIn())
         {
             const string panel = Menu + "/driverInfoMenu_[2]";
-            app.Do("location 37.5 127.25", "press UIManager Driver_UI_System 3", "press " + panel + " StartGPS");
+            app.Do("press UIManager Driver_UI_System 3", "press " + panel + " StartGPS");
+            Assert.Contains("location_text \"\"\nmapImage no texture", app.Show(panel));
+            app.Do("location 37.5 127.25");
             Assert.Contains("location_text \"37.5   /     127.25\"\nmapImage texture 600x600", app.Show(panel));
             app.Do("location 36.25 128.5", "wait 1");
             Assert.Contains("location_text \"36.25   /     128.5\"\nmapImage texture 600x600", app.Show(panel));

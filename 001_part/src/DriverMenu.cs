@@ -204,7 +204,7 @@ public class DriverMenu : MonoBehaviour {
         // Started by name so that DriverGPS_Stop can stop it with the same string.
         // StopCoroutine(string) only stops coroutines that were started by name. StartCoroutine
         // runs the coroutine up to its first yield before returning, so the coroutine's own Start
-        // call and its first read happen before the next line.
+        // call, and its first read when the service is already running, happen before the next line.
         StartCoroutine("GPS_System");
         // Asks for 10 m desired accuracy and a 1 m update distance.
         Input.location.Start(10f,1f);
@@ -212,8 +212,9 @@ public class DriverMenu : MonoBehaviour {
     //---------GPS Stop--------
     public void DriverGPS_Stop()
     {
-        // Stops only the name-started coroutine. The location service itself keeps running.
+        // Stops the name-started coroutine and the location service.
         StopCoroutine("GPS_System");
+        Input.location.Stop();
     }
     
     //---------------------------------------------------------
@@ -223,8 +224,8 @@ public class DriverMenu : MonoBehaviour {
                   
          //GPS
         Input.location.Start(10, 1);
-        // Reads whatever sample the service delivered most recently. This happens immediately
-        // after Start, with no wait for the service status.
+        // Waits while the service initializes, then reads the sample it delivered most recently.
+        while (Input.location.status == LocationServiceStatus.Initializing) yield return null;
         latitude = Input.location.lastData.latitude;
         longitude = Input.location.lastData.longitude;
         // The time part uses dots instead of colons as separators.

@@ -1,8 +1,9 @@
 /*
  * Shows the device position and a map of it. StartGPS starts the location service and the GPSCheck
- * coroutine. That coroutine reads the last location sample, writes it to the text field, downloads
- * a 600x600 Google Static Maps image with a marker at that point, and sets it as mapImage's
- * material texture. StopGps stops the service and shows a bundled car texture instead.
+ * coroutine. That coroutine waits while the service initializes, reads the last location sample,
+ * writes it to the text field, downloads a 600x600 Google Static Maps image with a marker at that
+ * point, sets it as mapImage's material texture, and starts itself again two seconds later.
+ * StopGps stops the service and shows a bundled car texture instead.
  */
 using System.Collections;
 using UnityEngine;
@@ -47,6 +48,7 @@ public class MainGPSsystem : MonoBehaviour
     IEnumerator GPSCheck()
     {
         Input.location.Start(10, 1);
+        while (Input.location.status == LocationServiceStatus.Initializing) yield return null;
         lat = Input.location.lastData.latitude;
         lon = Input.location.lastData.longitude;
 
@@ -54,7 +56,7 @@ public class MainGPSsystem : MonoBehaviour
 
        url = "https://maps.googleapis.com/maps/api/staticmap?center="
             + lat + "," + lon
-            + "&zoom=" + 14
+            + "&zoom=" + zoom
             + "&size=600x600"
             + "&markers=color:blue%7Clabel:C%7C"
             + lat + "," + lon
@@ -67,7 +69,8 @@ public class MainGPSsystem : MonoBehaviour
 
         Debug.Log("체크");
 
-        StartCoroutine("StartGPS");
+        yield return new WaitForSeconds(2);
+        StartCoroutine("GPSCheck");
         yield return null;
     }
 

@@ -94,6 +94,7 @@ namespace UnityEngine
         public static void Reset()
         {
             roots.Clear(); destroyed.Clear(); running.Clear();
+            Input.location = new LocationService();
             keyUp = nextKeyUp = null; selected = null; quit = false;
             frameCount = 0; time = 0f;
         }

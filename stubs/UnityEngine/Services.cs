@@ -45,18 +45,32 @@ namespace UnityEngine
         public float longitude;
     }
 
+    public enum LocationServiceStatus { Stopped, Initializing, Running }
+
+    /// Initializing after Start until the device has given a position, then Running.
     public class LocationService
     {
+        bool hasFix;
         public LocationInfo lastData { get; private set; }
-        public void Start(float desiredAccuracyInMeters, float updateDistanceInMeters) { }
-        public void Stop() { }
+        public LocationServiceStatus status { get; private set; }
+        public void Start(float desiredAccuracyInMeters, float updateDistanceInMeters)
+        {
+            status = hasFix ? LocationServiceStatus.Running : LocationServiceStatus.Initializing;
+        }
+        public void Stop() { status = LocationServiceStatus.Stopped; }
         /// The device's position sample; the host sets it.
-        public void Sample(float latitude, float longitude) { lastData = new LocationInfo { latitude = latitude, longitude = longitude }; }
+        public void Sample(float latitude, float longitude)
+        {
+            lastData = new LocationInfo { latitude = latitude, longitude = longitude };
+            hasFix = true;
+            if (status == LocationServiceStatus.Initializing) status = LocationServiceStatus.Running;
+        }
     }
 
     public static class Input
     {
-        public static readonly LocationService location = new LocationService();
+        /// A new one at each start of the player: no position until the device gives one.
+        public static LocationService location { get; internal set; } = new LocationService();
         public static bool GetKeyUp(KeyCode key) { return Player.IsKeyUp(key); }
     }
 
