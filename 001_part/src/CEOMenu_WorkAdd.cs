@@ -357,7 +357,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
             DropdownValueChang(AcheckZone);
         }
 
-        yield return StartCoroutine("DropdownRealCheck_ceoA");
+        StartCoroutine("DropdownRealCheck_ceoA");
     }
 
     void DropdownValueChang(int i)

@@ -862,7 +862,7 @@ public class UImanager : MonoBehaviour
                 ceoAdd_EndButton.SetActive(true);
             }
         }
-        yield return StartCoroutine("CeoDropdownRealCheck");
+        StartCoroutine("CeoDropdownRealCheck");
     }
 
     private void CeoDropdownRealChang(int i)
@@ -958,7 +958,7 @@ public class UImanager : MonoBehaviour
                 driverAdd_EndButton.SetActive(true);
             }
         }
-        yield return StartCoroutine("DropdownRealCheck");
+        StartCoroutine("DropdownRealCheck");
     }
 
     private void DropdownRealChang(int i)

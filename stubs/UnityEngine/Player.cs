@@ -186,6 +186,7 @@ namespace UnityEngine
         static void Finish(Coroutine c)
         {
             c.done = true;
+            c.owner.coroutines.Remove(c);
             var waiter = c.waiter;
             c.waiter = null;
             if (waiter != null) Step(waiter);
