@@ -88,7 +88,7 @@ public static class Steps
     public const string Driver = "Canvas/Add_V/Content/DriverAddPage/", Ceo = "Canvas/Add_V/Content/CeoAddPage/";
 
     /// Signs up a driver of region 3, sub-region 1 (the CEO's default region below).
-    public static string SignUpDriver(this App app, string id, string pw = "pw")
+    public static string SignUpDriver(this App app, string id, string pw = "pw", bool send = true)
     {
         return app.Do("press UIManager Login_BtnGroup 2", "press UIManager AddSelect_BtnGroup 1",
             "type " + Driver + "driverText[0] " + id, "press UIManager SearchID_Button",
@@ -96,10 +96,10 @@ public static class Steps
             "type " + Driver + "driverText[3] mixer", "type " + Driver + "driverText[4] Kim",
             "type " + Driver + "driverText[5] 010-1111", "type " + Driver + "driverText[6] 12가3456",
             "type " + Driver + "driverText[7] 2015", "choose " + Driver + "carStanding_1 3",
-            "choose " + Driver + "carStanding_2 1", "press UIManager AddSelect_InputEndBtn 1");
+            "choose " + Driver + "carStanding_2 1", send ? "press UIManager AddSelect_InputEndBtn 1" : "");
     }
 
-    public static string SignUpCeo(this App app, string id, string pw = "pw")
+    public static string SignUpCeo(this App app, string id, string pw = "pw", bool send = true)
     {
         return app.Do("press UIManager Login_BtnGroup 2", "press UIManager AddSelect_BtnGroup 2",
             "type " + Ceo + "ceoText[0] " + id, "press UIManager SearchID_Button",
@@ -107,7 +107,7 @@ public static class Steps
             "type " + Ceo + "ceoText[3] Lee", "type " + Ceo + "ceoText[4] 010-2222",
             "type " + Ceo + "ceoText[5] Daejeon", "type " + Ceo + "ceoText[6] LeeCo",
             "type " + Ceo + "ceoText[7] 042-333", "choose " + Ceo + "ceoWorkzonDropdown[0] 3",
-            "choose " + Ceo + "ceoWorkzonDropdown[1] 1", "press UIManager AddSelect_InputEndBtn 2");
+            "choose " + Ceo + "ceoWorkzonDropdown[1] 1", send ? "press UIManager AddSelect_InputEndBtn 2" : "");
     }
 
     public static string LogIn(this App app, string id, string pw = "pw")

@@ -689,6 +689,11 @@ public class UImanager : MonoBehaviour
                                 u_state.Add((string)temp["user_state"]);
                             }
                         }
+                        if (u_id.Count == 0)
+                        {
+                            login_IDorPW.SetActive(true);
+                            yield break;
+                        }
                         DataClass.user_id = u_id[0];
                         DataClass.user_name = u_name[0];
                         DataClass.user_phone = u_phone[0];
@@ -1149,6 +1154,12 @@ public class UImanager : MonoBehaviour
 
             WWW wwurl = new WWW(address + "/User_info.php", ccform);
             yield return wwurl;
+            if (wwurl.error != null)
+            {
+                errorIDCheckButtonImage.SetActive(true);
+                errorIDCheckButtonImage.GetComponentInChildren<Text>().text = "회원가입에 실패하였습니다. \n\n 다시 시도하십시오.";
+                yield break;
+            }
             StopCoroutine("DropdownRealCheck");
             for (int x = 0; x < driverText.Length; x++)
             {
@@ -1192,6 +1203,12 @@ public class UImanager : MonoBehaviour
 
             WWW wwurl = new WWW(address + "/User_info.php", ccform);
             yield return wwurl;
+            if (wwurl.error != null)
+            {
+                errorIDCheckButtonImage.SetActive(true);
+                errorIDCheckButtonImage.GetComponentInChildren<Text>().text = "회원가입에 실패하였습니다. \n\n 다시 시도하십시오.";
+                yield break;
+            }
             StopCoroutine("CeoDropdownRealCheck");
             for (int x = 0; x < ceoText.Length; x++)
             {
