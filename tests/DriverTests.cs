@@ -42,8 +42,16 @@ public class DriverTests
             app.Sign("cancelled", "kim", "3");
             app.Sign("full", "lee", "2");
             app.Sign("asked", "lee", "2");
+            app.Post("/Work_list.php", "waypoint", "work_add", "work_id", "bare", "user_id", "boss", "work_addr", "X_Y", "work_start", App.Day(1),
+                "work_end", App.Day(1), "work_sec0", "3-1", "carry_time", "9:00", "carry2_time", "18:00", "work_peono", "010-9", "work_car", "2");
+            app.Work("last", App.Day(1));
+            DataClass.address = app.Address + "/down";
+            app.Do("press " + Menu + " WorkZonListButtonPlay");
+            DataClass.address = app.Address;
             app.Do("press " + Menu + " WorkZonListButtonPlay");
             var list = app.Show(Sites);
+            Assert.Contains("driverViewItemText[4] \"\"\ndriverViewItemText[5] \"\\n\\n연락처  :  010-9\"", Row(list, "bare"));
+            Assert.Contains("driverViewItemText[4] \"150,000\"", Row(list, "last"));
             Assert.Contains("driverViewItemText[0] \"" + App.Day(1) + "\"\ndriverViewItemText[1] \"2\"\ndriverViewItemText[2] \"08:30 ~ 17:00\"\ndriverViewItemText[3] \"5\"\ndriverViewItemText[4] \"150,000\"\ndriverViewItemText[5] \"메  모  :  memo fresh\\n\\n연락처  :  042-333\"", Row(list, "fresh"));
             Assert.Contains("driverViewItem[1]\ndriverViewItem[2]\n", Row(list, "fresh"));
             Assert.Contains("driverViewItemText[7] \"1\"", Row(list, "asked"));

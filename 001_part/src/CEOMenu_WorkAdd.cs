@@ -907,7 +907,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                 if (loadworkMoney[i] != null)
                 {
                     moneyString.Add(Convert.ToInt32(loadworkMoney[i]));
-                    viewItemPrefabTextSet[6].text = moneyString[i].ToString("#,#");
+                    viewItemPrefabTextSet[6].text = moneyString[moneyString.Count - 1].ToString("#,#");
                 }
                 else
                 {
@@ -1064,7 +1064,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                 if (w_work_money[i] != null)
                 {
                     moneyString.Add(Convert.ToInt32(w_work_money[i]));
-                    viewItemPrefabTextSet[6].text = moneyString[i].ToString("#,#");
+                    viewItemPrefabTextSet[6].text = moneyString[moneyString.Count - 1].ToString("#,#");
                 }
                 else
                 {

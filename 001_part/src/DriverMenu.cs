@@ -369,6 +369,7 @@ public class DriverMenu : MonoBehaviour {
             // A missing key reads as null through the IDictionary indexer. A value that MiniJSON
             // parsed as a number would make a (string) cast throw.
             var vDic = (IList)Json.Deserialize(cww.text);                 // 사용할 원격지 정보 변수 vDic 잠시 생성!  cww.text = Worklist
+            if (vDic != null)                                                    // a failed request gives no JSON
             foreach (IDictionary data in vDic)                                   // 원격지 정보 중 for사용 
             {                                                                     // 리스트 view.cs
                 D_work_id.Add((string)data["work_id"]);
@@ -421,6 +422,7 @@ public class DriverMenu : MonoBehaviour {
         {
             var vDic = (IList)Json.Deserialize(dww.text);                 // 사용할 원격지 정보 변수 vDic 잠시 생성!  cww.text = Worklist
 
+            if (vDic != null)                                                    // a failed request gives no JSON
             foreach (IDictionary data in vDic)                                   // 원격지 정보 중 for사용 
             {
                 check_request.Add((string)data["work_id"]);
@@ -448,6 +450,7 @@ public class DriverMenu : MonoBehaviour {
         {
             var vDic = (IList)Json.Deserialize(www.text);                 // 사용할 원격지 정보 변수 vDic 잠시 생성!  cww.text = Worklist
 
+            if (vDic != null)                                                    // a failed request gives no JSON
             foreach (IDictionary data in vDic)                                   // 원격지 정보 중 for사용 
             {
                 // The count is read under the key "COUNT(b.user_id)", which has to match the field
@@ -501,6 +504,7 @@ public class DriverMenu : MonoBehaviour {
         if (aww.text != "false")                                              // 가져올 정보리스트 있으면,
         {
             var vDic = (IList)Json.Deserialize(aww.text);                  // 사용할 원격지 정보 변수 vDic 고유 임시 생성 코드) cww.text = Recodelist
+            if (vDic != null)                                                    // a failed request gives no JSON
             foreach (IDictionary data in vDic)                                   // 원격지 정보 중 for사용
             {
                 //view.cs배열에 전달
@@ -623,21 +627,21 @@ public class DriverMenu : MonoBehaviour {
 
                 // Formats with thousands separators, so "150000" becomes "150,000". The format
                 // "#,#" renders 0 as an empty string.
-                driverViewItemText[4].text = d_work_money_i[i].ToString("#,#");
+                driverViewItemText[4].text = d_work_money_i[d_work_money_i.Count - 1].ToString("#,#");
             } else { driverViewItemText[4].text = string.Empty; } 
 
             if (D_work_memo[i] != null )        // workcheck
             {
                 memo_workname = D_work_memo[i];
-            }else if(D_work_addr[i] == null)
+            }else if(D_work_memo[i] == null)
             {
                 memo_workname = string.Empty;
             }
 
-            if (D_work_memo[i] != null)        // workcheck
+            if (D_work_peono[i] != null)        // workcheck
             {
                 memo_peono = D_work_peono[i];                  //  [6] 현장 메모    [조건 건설사]
-            }else if(D_work_memo[i] == null)
+            }else if(D_work_peono[i] == null)
             {
                 memo_peono = string.Empty;
             }
