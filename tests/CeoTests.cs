@@ -34,6 +34,11 @@ public class CeoTests
             Assert.Contains("\"work_name\":\"Lee_SiteA\",\"work_addr\":\"Daejeon_Road1\",\"work_sec0\":\"3-1\"", works);
             Assert.Contains("\"work_cnt\":\"5\",\"work_cash\":\"2\",\"work_money\":\"150000\",\"work_memo\":\"lunch\",\"carry_time\":\"08:30:00\",\"carry_time2\":\"00:00:00\"", works);
             Assert.DoesNotContain("WorkAdd", app.Show("Canvas/CeoMenu_"));
+
+            app.Do("press UIManager CeoMenuSelectButton 1", "press Canvas/CeoMenu_ SelectWorkAddMode 1", "choose " + Form + "workTime[0] 9",
+                "choose " + Form + "workTime[1] 1", "type " + Form + "workCar 1", "type " + Form + "workMoney 200000", "press Canvas/CeoMenu_ WorkAddButton");
+            works = app.Post("/Work_list.php", "waypoint", "work_search", "user_id", "boss", "searchpoint", "w2", "searchdate", App.Day(0));
+            Assert.Contains("\"work_cnt\":null,\"work_cash\":\"1\",\"work_money\":\"200000\",\"work_memo\":\"\",\"carry_time\":\"09:00:00\",\"carry_time2\":\"00:00:00\"", works);
         }
     }
 

@@ -425,7 +425,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
         work_start = string.Empty;
         work_end = string.Empty;
 
-        selectAddModePoint = 2;
+        if (selectAddModePoint == 0) selectAddModePoint = 2;
 
         if (selectAddModePoint == 1)
         {
@@ -500,7 +500,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
         aurl.AddField("work_sec0", work_sec0);
         aurl.AddField("work_sec1", mZone1Text.text);
         aurl.AddField("work_sec2", mZone2Text.text);
-        if (time_start_end[2].text == "종료 시" || time_start_end[3].text == "종료 시")
+        if (time_start_end[2].text == "종료 시" || time_start_end[3].text == "종료 시" || time_start_end[2].text == string.Empty)
         {
             aurl.AddField("carry_time", time_start_end[0].text + ":" + time_start_end[1].text);
             aurl.AddField("carry2_time", "00:00");
@@ -1419,13 +1419,13 @@ public class CEOMenu_WorkAdd : MonoBehaviour
         {
             string[] temp = r_work_name[0].Split('_');
             workName1.text = temp[0];
-            workName2.text = temp[1];
+            workName2.text = temp.Length > 1 ? temp[1] : string.Empty;
         }
         if (r_work_addr != null)
         {
             string[] temp = r_work_addr[0].Split('_');
             workAddr1.text = temp[0];
-            workAddr2.text = temp[1];
+            workAddr2.text = temp.Length > 1 ? temp[1] : string.Empty;
         }
         if (r_work_peono != null)
         {
@@ -1441,7 +1441,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
         }
         if (r_work_cash != null)
         {
-            workCnt.text = r_work_cnt[0];
+            SelectWorkAddMode(Convert.ToInt32(r_work_cash[0]));
         }
         if (r_work_money != null)
         {
