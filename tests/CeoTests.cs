@@ -81,6 +81,7 @@ public class CeoTests
             app.Work("january", "2025-01-05");
             app.Work("february", "2025-02-10");
             app.Work("march", "2025-03-20");
+            app.Post("/Work_list.php", "waypoint", "work_re_add", "work_id", "march", "work_memo", "2/3 loads");
             app.Do("press UIManager CeoMenuSelectButton 4", "press UIManager CompanyHistoryCall",
                 "type " + Search + "/DateSearchGroup/input_F[0] 2025", "type " + Search + "/DateSearchGroup/input_F[1] 3",
                 "type " + Search + "/DateSearchGroup/input_F[2] 19", "press " + Search + " PlayDateButton 3",
@@ -90,6 +91,7 @@ public class CeoTests
             var list = app.Show(Rows);
             Assert.Contains("\"february\"", list);
             Assert.Contains("\"march\"", list);
+            Assert.Contains("viewItemPrefabObject[6] \"2/3 loads\"", list);
             Assert.DoesNotContain("\"january\"", list);
             Assert.DoesNotContain("CompanyHistorySearch", app.Show("Canvas/CeoMenu_"));
         }

@@ -109,6 +109,7 @@ public class DriverTests
             app.Work("a", "2025-01-05");
             app.Work("b", "2025-02-10");
             app.Work("c", "2025-03-20");
+            app.Post("/Work_list.php", "waypoint", "work_re_add", "work_id", "c", "work_name", "A/S_c");
             app.Work("d", "2025-02-11");
             foreach (var work in new[] { "a", "b", "c" }) app.Sign(work, "kim", "2");
             app.Sign("d", "kim", "1");
@@ -125,11 +126,11 @@ public class DriverTests
                 "press " + Menu + " SelectDateInput 1", "press " + Menu + " DateSelectButton", "press " + Menu + " SearchButton");
             list = app.Show(history);
             Assert.Contains("\"2025-02-10\"", list);
-            Assert.Contains("\"2025-03-20\"", list);
+            Assert.Contains("driverInfoText[1] \"A/S\"\ndriverInfoText[2] \"2025-03-20\"", list);
             Assert.DoesNotContain("\"2025-01-05\"", list);
 
             app.Do("press " + Menu + " AllReset", "type " + Filter + "reminameInputfield eeC", "press " + Menu + " SearchButton");
-            Assert.Equal(3, app.Show(history).Split("HistoryItem").Length - 1);
+            Assert.Equal(2, app.Show(history).Split("HistoryItem").Length - 1);
             app.Do("type " + Filter + "reminameInputfield Park", "press " + Menu + " SearchButton");
             Assert.DoesNotContain("HistoryItem", app.Show(history));
         }

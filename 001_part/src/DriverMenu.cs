@@ -1019,7 +1019,7 @@ public class DriverMenu : MonoBehaviour {
                         // produce duplicates, which the next step removes.
                         if (All_workDay[i].Equals(workday[j]))
                         {
-                            workTotalList.Add(All_companyName[i] + "/" + All_workDay[i] + "/" + All_workCnt[i] + "/" + All_workMoney[i]);
+                            workTotalList.Add(All_companyName[i] + "\u001f" + All_workDay[i] + "\u001f" + All_workCnt[i] + "\u001f" + All_workMoney[i]);
                         }
                     }
                 }
@@ -1030,9 +1030,9 @@ public class DriverMenu : MonoBehaviour {
 
                 for (int i = 0; i < workTotalList.Count; i++)
                 {
-                    // Columns are joined and split on '/', so every field must be free of '/' for
-                    // the four parts to line up.
-                    string[] split_workTotalList = workTotalList[i].Split('/');
+                    // Columns are joined and split on a control character that no field holds, so a
+                    // company name may hold '/'.
+                    string[] split_workTotalList = workTotalList[i].Split('\u001f');
                     driverInfoText[1].text = split_workTotalList[0];
                     driverInfoText[2].text = split_workTotalList[1];
                     driverInfoText[3].text = split_workTotalList[2];
