@@ -151,12 +151,15 @@ public class CeoTests
         using (var app = CeoLoggedIn())
         {
             app.Work("site", App.Day(0));
+            app.Work("earlier", "2025-03-20");
             app.Driver("kim");
             app.Sign("site", "kim", "2");
+            app.Sign("earlier", "kim", "2");
             app.Do("press UIManager CeoMenuSelectButton 2", "press " + Rows + "WorkItem(Clone)#0 Send_CEOMenu_WorkAdd",
                 "press " + Applicants + "AddItem(Clone)#0 Request_DriverInfo");
-            Assert.Contains("d_Info_text[1] \"LeeCo\"\nd_Info_text[2] \"" + App.Day(0) + "\"\nd_Info_text[3] \"5\"\nd_Info_text[4] \"150,000\"",
-                app.Show("Canvas/CeoMenu_/DriverInfo"));
+            var profile = app.Show("Canvas/CeoMenu_/DriverInfo");
+            Assert.Contains("d_Info_text[1] \"LeeCo\"\nd_Info_text[2] \"" + App.Day(0) + "\"\nd_Info_text[3] \"5\"\nd_Info_text[4] \"150,000\"", profile);
+            Assert.Contains("d_Info_text[2] \"2025-03-20\"", profile);
         }
     }
 

@@ -1574,14 +1574,14 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                         d_Info_text[3].text = info_cnt[w];
                     }
                     d_Info_text[4].text = money[w].ToString("#,#");
+
+                    list_item = Instantiate(driverInfoItem);
+                    list_item.transform.SetParent(driverInfoContent.transform);
+                    list_item.transform.localPosition = new Vector3(0, 0, 0);
+                    list_item.transform.localScale = new Vector3(1, 1, 1);
                 }
             }
         }
-
-        list_item = Instantiate(driverInfoItem);
-        list_item.transform.SetParent(driverInfoContent.transform);
-        list_item.transform.localPosition = new Vector3(0, 0, 0);
-        list_item.transform.localScale = new Vector3(1, 1, 1);
     }
     #endregion
 
@@ -1656,6 +1656,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
 
 
 
+        if (locationList.Count == 0) yield break;   // 휴식중: no position, no map
         Input.location.Start(10, 1.0f);
 
         string[] temp = locationList[0].Split('_');
