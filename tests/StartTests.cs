@@ -191,6 +191,8 @@ public class StartTests
             Assert.Matches("Image x=-[2-5]", app.Show("Canvas/InfoMenu"));
             app.Do("wait 3");
             Assert.Contains("Image x=-100", app.Show("Canvas/InfoMenu"));
+            app.Do("press InfoMenuManager InfoMenu_Stop", "press InfoMenuManager InfoMenu_Start", "wait 4");
+            Assert.Contains("Image x=-100", app.Show("Canvas/InfoMenu"));
             app.Do("press InfoMenuManager InfoMenu_Stop", "wait 4");
             Assert.DoesNotContain("InfoMenu", app.Show("Canvas"));
         }

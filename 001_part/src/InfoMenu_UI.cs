@@ -23,6 +23,7 @@ public class InfoMenu_UI : MonoBehaviour
 
     public void InfoMenu_Start()
     {
+        StopCoroutine("ImageBack");
         menuPanel.SetActive(true);
         closeArrow.SetActive(true);
         image.SetActive(true);
@@ -31,6 +32,7 @@ public class InfoMenu_UI : MonoBehaviour
 
     public void InfoMenu_Stop()
     {
+        StopCoroutine("ImageMove");
         closeArrow.SetActive(false);
         StartCoroutine("ImageBack");
     }
