@@ -204,7 +204,8 @@ public class DriverMenu : MonoBehaviour {
         // Started by name so that DriverGPS_Stop can stop it with the same string.
         // StopCoroutine(string) only stops coroutines that were started by name. StartCoroutine
         // runs the coroutine up to its first yield before returning, so the coroutine's own Start
-        // call, and its first read when the service is already running, happen before the next line.
+        // call, and its first read when the service is already running, happen before the next
+        // line.
         StartCoroutine("GPS_System");
         // Asks for 10 m desired accuracy and a 1 m update distance.
         Input.location.Start(10f,1f);
@@ -224,8 +225,8 @@ public class DriverMenu : MonoBehaviour {
                   
          //GPS
         Input.location.Start(10, 1);
-        // Waits while the service initializes, then reads the sample it delivered most recently.
-        while (Input.location.status == LocationServiceStatus.Initializing) yield return null;
+        // Waits until the service runs, then reads the sample it delivered most recently.
+        while (Input.location.status != LocationServiceStatus.Running) yield return null;
         latitude = Input.location.lastData.latitude;
         longitude = Input.location.lastData.longitude;
         // The time part uses dots instead of colons as separators.

@@ -1,6 +1,6 @@
 /*
  * Shows the device position and a map of it. StartGPS starts the location service and the GPSCheck
- * coroutine. That coroutine waits while the service initializes, reads the last location sample,
+ * coroutine. That coroutine waits until the service runs, reads the last location sample,
  * writes it to the text field, downloads a 600x600 Google Static Maps image with a marker at that
  * point, sets it as mapImage's material texture, and starts itself again two seconds later.
  * StopGps stops the service and shows a bundled car texture instead.
@@ -48,7 +48,7 @@ public class MainGPSsystem : MonoBehaviour
     IEnumerator GPSCheck()
     {
         Input.location.Start(10, 1);
-        while (Input.location.status == LocationServiceStatus.Initializing) yield return null;
+        while (Input.location.status != LocationServiceStatus.Running) yield return null;
         lat = Input.location.lastData.latitude;
         lon = Input.location.lastData.longitude;
 
