@@ -52,8 +52,13 @@ public class GyroTests : IDisposable
         silent.Gyro_Start();
         Thread.Sleep(1000);
         Assert.True(Task.Run(silent.Gyro_Quit).Wait(5000));
+        var unplugged = new GyroController();
+        unplugged.Gyro_Start();
+        Thread.Sleep(1000);
         device.StandardInput.Close();
         device.WaitForExit();
+        Thread.Sleep(1000);
+        Assert.True(Task.Run(unplugged.Gyro_Quit).Wait(5000));
     }
 
     [Fact]

@@ -215,6 +215,13 @@ namespace MIRITIA.SerialLibrary
                     {
                         // a partial line (as right after the port opens): skip it
                     }
+                    catch ( System.Exception e ) when ( e is System.IO.IOException || e is ObjectDisposedException )
+                    {
+                        // the device is gone: log it and stop reading, as when the port is missing
+                        Debug.Log (e.Message);
+                        m_ConnectStatus = false;
+                        m_thread_go = false;
+                    }
                 }
                 ClosePort();
 
