@@ -102,21 +102,24 @@ public class CeoTests
     {
         using (var app = CeoLoggedIn())
         {
-            app.Work("site", App.Day(0), car: "1");
-            app.Driver("kim");
-            app.Driver("lee");
-            app.Sign("site", "kim", "1");
-            app.Sign("site", "lee", "1");
+            app.Work("site", App.Day(0), car: "2");
+            foreach (var driver in new[] { "kim", "lee", "park" })
+            {
+                app.Driver(driver);
+                app.Sign("site", driver, "1");
+            }
             app.Do("press UIManager CeoMenuSelectButton 2", "press " + Rows + "WorkItem(Clone)#0 Send_CEOMenu_WorkAdd");
             var list = app.Show(Applicants);
             Assert.Contains("w_AddList_Scroll_text[2] \"Nkim\"\nw_AddList_Scroll_text[3] \"kim\"", list);
             Assert.Contains("w_AddList_Scroll_text[3] \"lee\"", list);
 
-            app.Do("press " + Applicants + "AddItem(Clone)#0 Request_Work_OK");
+            app.Do("press " + Applicants + "AddItem(Clone)#0 Request_Work_OK", "press " + Applicants + "AddItem(Clone)#0 Request_Work_OK");
             Assert.Contains("\"work_id\":\"site\",\"work_sign\":\"2\"", app.Post("/Driver_record.php", "waypoint", "check_driverwork", "user_id", "kim"));
             app.Do("press " + Applicants + "AddItem(Clone)#1 Request_Work_OK");
+            Assert.Contains("\"work_sign\":\"2\"", app.Post("/Driver_record.php", "waypoint", "check_driverwork", "user_id", "lee"));
+            app.Do("press " + Applicants + "AddItem(Clone)#2 Request_Work_OK");
             Assert.Contains("더 이상 요청승인을", app.Show("Canvas/CeoMenu_/CarOver"));
-            Assert.Contains("\"work_sign\":\"1\"", app.Post("/Driver_record.php", "waypoint", "check_driverwork", "user_id", "lee"));
+            Assert.Contains("\"work_sign\":\"1\"", app.Post("/Driver_record.php", "waypoint", "check_driverwork", "user_id", "park"));
 
             app.Do("press " + Applicants + "AddItem(Clone)#0 Request_Work_Cancle");
             Assert.Contains("\"work_sign\":\"0\"", app.Post("/Driver_record.php", "waypoint", "check_driverwork", "user_id", "kim"));

@@ -1332,11 +1332,11 @@ public class CEOMenu_WorkAdd : MonoBehaviour
     }
 
     /// <summary>
-    /// 건설기계 요청취소후 요청승인 새로보기
+    /// 건설기계 요청승인·요청취소후 요청승인 새로보기 (the approved count is counted again)
     /// </summary>
     void Request_Cancle_ReView(string value)
     {
-        if (value == "0")
+        if (value == "0" || value == "2")
         {
             GameObject[] objs = GameObject.FindGameObjectsWithTag("Ceo_AddOkList_Item");
             for (int q = 0; q < objs.Length; q++)
