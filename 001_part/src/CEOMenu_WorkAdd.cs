@@ -786,7 +786,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
             for (int i = 0; i < loadworkID.Count; i++)
             {
                 // Joined on a control character that no field holds, so a name or memo may hold "/".
-                searchingList.Add(loadworkID[i] + "\u001f" + loadworkName[i] + "\u001f" + loadworkAddr[i] + "\u001f" + loadworkSec1[i] + "\u001f" + loadworkSec2[i] + "\u001f" + loadworkStart[i] + "\u001f" + loadworkEnd[i] + "\u001f" + loadworkPeono[i] + "\u001f" + loadworkCar[i] + "\u001f" + loadworkCnt[i] + "\u001f" + loadworkCash[i] + "\u001f" + loadworkMoney[i] + "\u001f" + loadworkMemo[i] + "\u001f" + loadCarryTime[i] + "\u001f" + loadCarryTime2[i]);
+                searchingList.Add(string.Join("\u001f", loadworkID[i], loadworkName[i], loadworkAddr[i], loadworkSec1[i], loadworkSec2[i], loadworkStart[i], loadworkEnd[i], loadworkPeono[i], loadworkCar[i], loadworkCnt[i], loadworkCash[i], loadworkMoney[i], loadworkMemo[i], loadCarryTime[i], loadCarryTime2[i]));
             }
 
             loadworkID.Clear();

@@ -1020,7 +1020,7 @@ public class DriverMenu : MonoBehaviour {
                         // produce duplicates, which the next step removes.
                         if (All_workDay[i].Equals(workday[j]))
                         {
-                            workTotalList.Add(All_companyName[i] + "\u001f" + All_workDay[i] + "\u001f" + All_workCnt[i] + "\u001f" + All_workMoney[i]);
+                            workTotalList.Add(string.Join("\u001f", All_companyName[i], All_workDay[i], All_workCnt[i], All_workMoney[i]));
                         }
                     }
                 }
