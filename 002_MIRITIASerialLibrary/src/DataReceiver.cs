@@ -215,9 +215,11 @@ namespace MIRITIA.SerialLibrary
                     {
                         // a partial line (as right after the port opens): skip it
                     }
-                    catch ( System.Exception e ) when ( e is System.IO.IOException || e is ObjectDisposedException )
+                    catch ( System.Exception e )
                     {
-                        // the device is gone: log it and stop reading, as when the port is missing
+                        // the device is gone (IOException, ObjectDisposedException, or an
+                        // ArgumentOutOfRangeException from inside ReadLine on a hang-up): log it and
+                        // stop reading, as when the port is missing
                         Debug.Log (e.Message);
                         m_ConnectStatus = false;
                         m_thread_go = false;
