@@ -42,6 +42,14 @@ public sealed class App : IDisposable
 
     public string Do(params string[] lines) { return string.Concat(lines.Select(Program.Execute)); }
 
+    /// Runs the lines while every request of the app fails (the server answers 404 under that address).
+    public string DoFailing(params string[] lines)
+    {
+        DataClass.address = Address + "/down";
+        try { return Do(lines); }
+        finally { DataClass.address = Address; }
+    }
+
     /// What the screen shows under path, a line an object, without the indentation.
     public string Show(string path) { return string.Join("\n", Program.Execute("show " + path).Split('\n').Select(l => l.Trim())); }
 

@@ -45,9 +45,7 @@ public class DriverTests
             app.Post("/Work_list.php", "waypoint", "work_add", "work_id", "bare", "user_id", "boss", "work_addr", "X_Y", "work_start", App.Day(1),
                 "work_end", App.Day(1), "work_sec0", "3-1", "carry_time", "9:00", "carry2_time", "18:00", "work_peono", "010-9", "work_car", "2");
             app.Work("last", App.Day(1));
-            DataClass.address = app.Address + "/down";
-            app.Do("press " + Menu + " WorkZonListButtonPlay");
-            DataClass.address = app.Address;
+            app.DoFailing("press " + Menu + " WorkZonListButtonPlay");
             app.Do("press " + Menu + " WorkZonListButtonPlay");
             var list = app.Show(Sites);
             Assert.Contains("driverViewItemText[4] \"\"\ndriverViewItemText[5] \"\\n\\n연락처  :  010-9\"", Row(list, "bare"));

@@ -37,11 +37,9 @@ public class StartTests
 
             app.Do("press UIManager BackButton_System");
             app.SignUpDriver("kim", send: false);
-            DataClass.address = app.Address + "/down";
-            app.Do("press UIManager AddSelect_InputEndBtn 1");
+            app.DoFailing("press UIManager AddSelect_InputEndBtn 1");
             Assert.Contains("회원가입에 실패하였습니다", app.Show("Canvas/ErrorIDCheck"));
             Assert.Contains("driverText[0] [kim]", app.Show(Steps.Driver.TrimEnd('/')));
-            DataClass.address = app.Address;
             app.Do("press UIManager AddSelect_InputEndBtn 1");
             Assert.Contains("Login_", app.Show("Canvas"));
             Assert.Contains("\"user_sec\":\"3-1\"", app.Post("/Login.php", "key", "login", "user_id", "kim", "user_pw", "pw"));
@@ -58,10 +56,8 @@ public class StartTests
             Assert.Contains("비밀번호 와 확인 이 일치함.", app.Show(Steps.Ceo + "ceoAddHelp"));
             app.Do("press UIManager BackButton_System");
             app.SignUpCeo("boss", send: false);
-            DataClass.address = app.Address + "/down";
-            app.Do("press UIManager AddSelect_InputEndBtn 2");
+            app.DoFailing("press UIManager AddSelect_InputEndBtn 2");
             Assert.Contains("ceoText[0] [boss]", app.Show(Steps.Ceo.TrimEnd('/')));
-            DataClass.address = app.Address;
             app.Do("press UIManager AddSelect_InputEndBtn 2");
             var login = app.Post("/Login.php", "key", "login", "user_id", "boss", "user_pw", "pw");
             Assert.Contains("\"ceo_addr\":\"Daejeon\"", login);
