@@ -294,9 +294,9 @@ public class CEOMenu_WorkAdd : MonoBehaviour
         dateToStringNow = DateTime.Now.ToString("yyyy-MM-dd");
         string[] natoday = dateToStringNow.Split('-');
 
-        dateNowY = ((object)natoday[0]).ToString();
-        dateNowM = ((object)natoday[1]).ToString();
-        dateNowD = ((object)natoday[2]).ToString();
+        dateNowY = natoday[0];
+        dateNowM = natoday[1];
+        dateNowD = natoday[2];
 
         for (int i = 0; i < 100; i++)
         {
@@ -765,21 +765,21 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                 {
                     if (w_work_start[i].Equals(datelist[k]))
                     {
-                        loadworkID.Add(((object)w_work_id[i]).ToString());
-                        loadworkName.Add(((object)w_work_name[i]).ToString());
-                        loadworkAddr.Add(((object)w_work_addr[i]).ToString());
-                        loadworkSec1.Add(((object)w_work_sec1[i]).ToString());
-                        loadworkSec2.Add(((object)w_work_sec2[i]).ToString());
-                        loadworkStart.Add(((object)w_work_start[i]).ToString());
-                        loadworkEnd.Add(((object)w_work_end[i]).ToString());
-                        loadworkPeono.Add(((object)w_work_peono[i]).ToString());
-                        loadworkCar.Add(((object)w_work_car[i]).ToString());
-                        loadworkCnt.Add(((object)w_work_cnt[i]).ToString());
-                        loadworkCash.Add(((object)w_work_cash[i]).ToString());
-                        loadworkMoney.Add(((object)w_work_money[i]).ToString());
-                        loadworkMemo.Add(((object)w_work_memo[i]).ToString());
-                        loadCarryTime.Add(((object)w_carry_time[i]).ToString());
-                        loadCarryTime2.Add(((object)w_carry_time2[i]).ToString());
+                        loadworkID.Add(w_work_id[i].ToString());
+                        loadworkName.Add(w_work_name[i].ToString());
+                        loadworkAddr.Add(w_work_addr[i].ToString());
+                        loadworkSec1.Add(w_work_sec1[i].ToString());
+                        loadworkSec2.Add(w_work_sec2[i].ToString());
+                        loadworkStart.Add(w_work_start[i].ToString());
+                        loadworkEnd.Add(w_work_end[i].ToString());
+                        loadworkPeono.Add(w_work_peono[i].ToString());
+                        loadworkCar.Add(w_work_car[i].ToString());
+                        loadworkCnt.Add(w_work_cnt[i].ToString());
+                        loadworkCash.Add(w_work_cash[i].ToString());
+                        loadworkMoney.Add(w_work_money[i].ToString());
+                        loadworkMemo.Add(w_work_memo[i].ToString());
+                        loadCarryTime.Add(w_carry_time[i].ToString());
+                        loadCarryTime2.Add(w_carry_time2[i].ToString());
                     }
                 }
             }
@@ -810,21 +810,21 @@ public class CEOMenu_WorkAdd : MonoBehaviour
             for (int i = 0; i < searchingList.Count; i++)
             {
                 string[] temp = searchingList[i].Split('\u001f');
-                loadworkID.Add(((object)temp[0]).ToString());
-                loadworkName.Add(((object)temp[1]).ToString());
-                loadworkAddr.Add(((object)temp[2]).ToString());
-                loadworkSec1.Add(((object)temp[3]).ToString());
-                loadworkSec2.Add(((object)temp[4]).ToString());
-                loadworkStart.Add(((object)temp[5]).ToString());
-                loadworkEnd.Add(((object)temp[6]).ToString());
-                loadworkPeono.Add(((object)temp[7]).ToString());
-                loadworkCar.Add(((object)temp[8]).ToString());
-                loadworkCnt.Add(((object)temp[9]).ToString());
-                loadworkCash.Add(((object)temp[10]).ToString());
-                loadworkMoney.Add(((object)temp[11]).ToString());
-                loadworkMemo.Add(((object)temp[12]).ToString());
-                loadCarryTime.Add(((object)temp[13]).ToString());
-                loadCarryTime2.Add(((object)temp[14]).ToString());
+                loadworkID.Add(temp[0]);
+                loadworkName.Add(temp[1]);
+                loadworkAddr.Add(temp[2]);
+                loadworkSec1.Add(temp[3]);
+                loadworkSec2.Add(temp[4]);
+                loadworkStart.Add(temp[5]);
+                loadworkEnd.Add(temp[6]);
+                loadworkPeono.Add(temp[7]);
+                loadworkCar.Add(temp[8]);
+                loadworkCnt.Add(temp[9]);
+                loadworkCash.Add(temp[10]);
+                loadworkMoney.Add(temp[11]);
+                loadworkMemo.Add(temp[12]);
+                loadCarryTime.Add(temp[13]);
+                loadCarryTime2.Add(temp[14]);
             }
 
             for (int i = 0; i < loadworkID.Count; i++)
@@ -835,7 +835,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                     checkCnt = 0;
                     if (loadworkID[i].Equals(w_car_count_WorkID[k]))
                     {
-                        viewItemPrefabTextSet[9].text = ((object)w_car_count[k]).ToString();
+                        viewItemPrefabTextSet[9].text = w_car_count[k].ToString();
                         DataClass.now_work_carry_cnts = Convert.ToInt32(viewItemPrefabTextSet[9].text);
                         break;
                     }
@@ -850,7 +850,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                 #region Information
                 if (loadworkStart[i] != null)
                 {
-                    viewItemPrefabTextSet[0].text = ((object)loadworkStart[i]).ToString();
+                    viewItemPrefabTextSet[0].text = loadworkStart[i];
                 }
                 else
                 {
@@ -885,7 +885,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                 }
                 if (loadworkCar[i] != null)
                 {
-                    viewItemPrefabTextSet[4].text = ((object)loadworkCar[i]).ToString();
+                    viewItemPrefabTextSet[4].text = loadworkCar[i];
                 }
                 else
                 {
@@ -897,7 +897,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                 }
                 if (loadworkCnt[i] != null && loadworkCnt[i] != string.Empty)
                 {
-                    viewItemPrefabTextSet[5].text = ((object)loadworkCnt[i]).ToString();
+                    viewItemPrefabTextSet[5].text = loadworkCnt[i];
                     viewItemPrefabObject[0].SetActive(true);
                 }
                 else
@@ -919,7 +919,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
 
                 if (loadworkName[i] != null)
                 {
-                    str_1 = ((object)loadworkName[i]).ToString();
+                    str_1 = loadworkName[i];
                 }
                 else
                 {
@@ -930,7 +930,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
 
                 if (loadworkAddr[i] != null)
                 {
-                    str_2 = ((object)loadworkAddr[i]).ToString();
+                    str_2 = loadworkAddr[i];
                 }
                 else
                 {
@@ -940,7 +940,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                 viewItemPrefabTextSet[7].text = str_1 + "\n" + str_2;
                 if (loadworkMemo[i] != null)
                 {
-                    viewItemPrefabObject[6].GetComponent<Text>().text = ((object)loadworkMemo[i]).ToString();
+                    viewItemPrefabObject[6].GetComponent<Text>().text = loadworkMemo[i];
                 }
                 else if (loadworkMemo[i] == null)
                 {
@@ -949,7 +949,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
 
                 if (loadworkID[i] != null)
                 {
-                    viewItemPrefabTextSet[8].text = ((object)loadworkID[i]).ToString();
+                    viewItemPrefabTextSet[8].text = loadworkID[i];
                 }
                 else if (loadworkID[i] == null)
                 {
@@ -992,7 +992,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                     checkCnt = 0;
                     if (w_work_id[i].Equals(w_car_count_WorkID[k]))
                     {
-                        viewItemPrefabTextSet[9].text = ((object)w_car_count[k]).ToString();
+                        viewItemPrefabTextSet[9].text = w_car_count[k].ToString();
                         DataClass.now_work_carry_cnts = Convert.ToInt32(viewItemPrefabTextSet[9].text);
                         break;
                     }
@@ -1007,7 +1007,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
 
                 if (w_work_start[i] != null)
                 {
-                    viewItemPrefabTextSet[0].text = ((object)w_work_start[i]).ToString();
+                    viewItemPrefabTextSet[0].text = w_work_start[i];
                 }
                 else
                 {
@@ -1042,7 +1042,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                 }
                 if (w_work_car[i] != null)
                 {
-                    viewItemPrefabTextSet[4].text = ((object)w_work_car[i]).ToString();
+                    viewItemPrefabTextSet[4].text = w_work_car[i];
                 }
                 else
                 {
@@ -1054,7 +1054,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                 }
                 if (w_work_cnt[i] != null && w_work_cnt[i] != string.Empty)
                 {
-                    viewItemPrefabTextSet[5].text = ((object)w_work_cnt[i]).ToString();
+                    viewItemPrefabTextSet[5].text = w_work_cnt[i];
                     viewItemPrefabObject[0].SetActive(true);
                 }
                 else
@@ -1076,7 +1076,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
 
                 if (w_work_name[i] != null)
                 {
-                    str_1 = ((object)w_work_name[i]).ToString();
+                    str_1 = w_work_name[i];
                 }
                 else
                 {
@@ -1087,7 +1087,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
 
                 if (w_work_addr[i] != null)
                 {
-                    str_2 = ((object)w_work_addr[i]).ToString();
+                    str_2 = w_work_addr[i];
                 }
                 else
                 {
@@ -1097,7 +1097,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                 viewItemPrefabTextSet[7].text = str_1 + "\n" + str_2;
                 if (w_work_memo[i] != null)
                 {
-                    viewItemPrefabObject[6].GetComponent<Text>().text = ((object)w_work_memo[i]).ToString();
+                    viewItemPrefabObject[6].GetComponent<Text>().text = w_work_memo[i];
                 }
                 else if (w_work_memo[i] == null)
                 {
@@ -1106,7 +1106,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
 
                 if (w_work_id[i] != null)
                 {
-                    viewItemPrefabTextSet[8].text = ((object)w_work_id[i]).ToString();
+                    viewItemPrefabTextSet[8].text = w_work_id[i];
                 }
                 else if (w_work_id[i] == null)
                 {
@@ -1243,11 +1243,11 @@ public class CEOMenu_WorkAdd : MonoBehaviour
             w_AddList_Scroll_Item[8].SetActive(true);
             w_AddList_Scroll_Item[9].SetActive(false);
 
-            w_AddList_Scroll_text[0].text = ((object)add_list_carno[s]).ToString();
-            w_AddList_Scroll_text[1].text = ((object)add_list_phone[s]).ToString();
-            w_AddList_Scroll_text[2].text = ((object)add_list_name[s]).ToString();
-            w_AddList_Scroll_text[3].text = ((object)add_list_id[s]).ToString();
-            w_AddList_Scroll_text[4].text = ((object)add_list_work_id[s]).ToString();
+            w_AddList_Scroll_text[0].text = add_list_carno[s].ToString();
+            w_AddList_Scroll_text[1].text = add_list_phone[s].ToString();
+            w_AddList_Scroll_text[2].text = add_list_name[s].ToString();
+            w_AddList_Scroll_text[3].text = add_list_id[s].ToString();
+            w_AddList_Scroll_text[4].text = add_list_work_id[s].ToString();
 
             switch (add_list_sign[s])
             {
@@ -1645,9 +1645,9 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                     DrvierPhone.Add((string)rows["user_phone"]);
                 }
             }
-            driverInfoText[0].text = "차량 번호 :  " + ((object)CarNumber[0]).ToString();
-            driverInfoText[1].text = "이       름 :  " + ((object)DrvierName[0]).ToString();
-            driverInfoText[2].text = "연  락  처 :  " + ((object)DrvierPhone[0]).ToString();
+            driverInfoText[0].text = "차량 번호 :  " + CarNumber[0].ToString();
+            driverInfoText[1].text = "이       름 :  " + DrvierName[0].ToString();
+            driverInfoText[2].text = "연  락  처 :  " + DrvierPhone[0].ToString();
         }
         else if (d_url.text == "no")
         {

@@ -180,12 +180,12 @@ public class DriverMenu : MonoBehaviour {
         GameObject[] removeItem = GameObject.FindGameObjectsWithTag("Driver_WorkList_Item");        // Instantiate으로 만든 view.cs 공사현장 오브젝트들 삭제
         for (int i = 0; i < removeItem.Length; i++)                               // work zone item delete
         {
-            Destroy(removeItem[i] as GameObject);
+            Destroy(removeItem[i]);
         }
         GameObject[] removeItem_Co = GameObject.FindGameObjectsWithTag("Ceo_WorkList_Item");      // Instantiate으로 만든 view.cs 캐포 오브젝트들 삭제                             // work zone item delete
         for (int i = 0; i < removeItem_Co.Length; i++)                              // work zone item delete
         {
-            Destroy(removeItem_Co[i] as GameObject);
+            Destroy(removeItem_Co[i]);
         }
 
         //remiconWork JObproobam
@@ -302,7 +302,7 @@ public class DriverMenu : MonoBehaviour {
         GameObject[] removeItem = GameObject.FindGameObjectsWithTag("Driver_WorkList_Item");        // Instantiate으로 만든 view.cs 오브젝트들 삭제
         for (int i = 0; i < removeItem.Length; i++)                                      // Instantiate로 만든 오브젝트 삭제
         {
-            Destroy(removeItem[i] as GameObject);
+            Destroy(removeItem[i]);
         }
 
         // History rows are removed here too. This is why RequestedDriverInfo can call ListReSet
@@ -310,7 +310,7 @@ public class DriverMenu : MonoBehaviour {
         GameObject[] removeItem_WorkHistory = GameObject.FindGameObjectsWithTag("Driver_Info_Item");        // Instantiate으로 만든 view.cs 오브젝트들 삭제
         for (int i = 0; i < removeItem_WorkHistory.Length; i++)                                      // Instantiate로 만든 오브젝트 삭제
         {
-            Destroy(removeItem_WorkHistory[i] as GameObject);
+            Destroy(removeItem_WorkHistory[i]);
         }
     }
     //----------------Menu Select Reset End----------------
@@ -338,7 +338,7 @@ public class DriverMenu : MonoBehaviour {
         GameObject[] removeItem = GameObject.FindGameObjectsWithTag("Driver_WorkList_Item");        // Instantiate으로 만든 view.cs 오브젝트들 삭제
         for (int i = 0; i < removeItem.Length; i++)                                      // Instantiate로 만든 오브젝트 삭제
         {
-            Destroy(removeItem[i] as GameObject);
+            Destroy(removeItem[i]);
         }
         // Marks the work-site list as the current driver screen. ApproveListButton sets 3 instead.
         DataClass.DriverMenu_Point = 2;                 // GPSsystem = Point변수 2.[기사님 구분 변수]
@@ -483,7 +483,7 @@ public class DriverMenu : MonoBehaviour {
         ListReSet();
         for (int i = 0; i < removeItem.Length; i++)                                      // Instantiate로 만든 오브젝트 삭제
         {
-            Destroy(removeItem[i] as GameObject);
+            Destroy(removeItem[i]);
         }
         // Marks the approval list as the current driver screen.
         DataClass.DriverMenu_Point = 3;
@@ -763,7 +763,7 @@ public class DriverMenu : MonoBehaviour {
             if (Convert.ToInt32(driverViewItemText[7].text) < Convert.ToInt32(D_work_car[i])) // which company don't started [user spend currently]
             {
                 // A site with fewer applicants than work_car, such as 3 of 5, is always listed.
-                list_Item = Instantiate(d_item) as GameObject;
+                list_Item = Instantiate(d_item);
                 // SetParent keeps the world position by default, so local position and scale are
                 // reset afterwards to sit at the content origin with scale 1.
                 list_Item.transform.SetParent(driverContent.transform);                          //view.cs rectTransform 초기 값 [0,0,0]으로 맞춤
@@ -775,7 +775,7 @@ public class DriverMenu : MonoBehaviour {
             // 2. Full sites with any other status produce no row.
             if (Convert.ToInt32(driverViewItemText[7].text) == Convert.ToInt32(D_work_car[i]) && check == 2) // instance list = prefab
             {
-                list_Item = Instantiate(d_item) as GameObject;
+                list_Item = Instantiate(d_item);
                 list_Item.transform.SetParent(driverContent.transform);                     //DriverContent->view.cs  
                 list_Item.transform.localPosition = new Vector3(0, 0, 0);
                 list_Item.transform.localScale = new Vector3(1, 1, 1);                         // work list instantiate in menu work search
@@ -1040,7 +1040,7 @@ public class DriverMenu : MonoBehaviour {
                     driverInfoText[4].text = split_workTotalList[3];
 
                     // work list instantiate
-                    list_Item = Instantiate(driverInfoItem_D) as GameObject;
+                    list_Item = Instantiate(driverInfoItem_D);
                     list_Item.transform.SetParent(driverInfoContent_D.transform);
                     list_Item.transform.localPosition = new Vector3(0, 0, 0);
                     list_Item.transform.localScale = new Vector3(1, 1, 1);
@@ -1058,7 +1058,7 @@ public class DriverMenu : MonoBehaviour {
                     driverInfoText[3].text = All_workCnt[i].ToString();
                     driverInfoText[4].text = All_workMoney[i].ToString();
                     // work list instantiate
-                    list_Item = Instantiate(driverInfoItem_D) as GameObject;
+                    list_Item = Instantiate(driverInfoItem_D);
                     list_Item.transform.SetParent(driverInfoContent_D.transform);
                     list_Item.transform.localPosition = new Vector3(0, 0, 0);
                     list_Item.transform.localScale = new Vector3(1, 1, 1);
