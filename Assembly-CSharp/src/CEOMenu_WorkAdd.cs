@@ -326,8 +326,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
 
         if (DataClass.user_sec0 != null)
         {
-            string[] zoneText = null;
-            zoneText = DataClass.user_sec0.Split('-');
+            string[] zoneText = DataClass.user_sec0.Split('-');
 
             workZone[0].value = Convert.ToInt32(zoneText[0]);
             workZone[1].value = Convert.ToInt32(zoneText[1]);
@@ -393,7 +392,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
 
         for (int a = 0; a < temp.Length; a++)
         {
-            workZone[1].options.Add(new Dropdown.OptionData(temp[a].ToString()));
+            workZone[1].options.Add(new Dropdown.OptionData(temp[a]));
         }
     }
     #endregion

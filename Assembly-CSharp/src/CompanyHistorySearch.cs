@@ -19,8 +19,7 @@ public class CompanyHistorySearch : MonoBehaviour {
 
     public void ReStart () {
         Date_i = System.DateTime.Now.ToString("yyyy-MM-dd");
-        string[] S = new string[3];
-        S = Date_i.Split('-');
+        string[] S = Date_i.Split('-');
 
         input_F[0].text = S[0];
         input_F[1].text = S[1];

@@ -441,7 +441,7 @@ public class UImanager : MonoBehaviour
         switch (i)
         {
             case 0:
-                logout.GetComponentInChildren<Text>().text = String.Format("Remi-Call을 \n 종료하시겠습니까?");
+                logout.GetComponentInChildren<Text>().text = "Remi-Call을 \n 종료하시겠습니까?";
                 break;
         }
     }
@@ -637,8 +637,8 @@ public class UImanager : MonoBehaviour
         List<string> user_login = new List<string>();
 
         WWWForm clogin = new WWWForm();
-        clogin.AddField("user_id", idText.ToString());
-        clogin.AddField("user_pw", pwText.ToString());
+        clogin.AddField("user_id", idText);
+        clogin.AddField("user_pw", pwText);
         clogin.AddField("key", "logincheck");
 
         WWW c_url = new WWW(address + "/Login.php", clogin);
@@ -655,13 +655,13 @@ public class UImanager : MonoBehaviour
                 user_login.Add("0");
                 if (user_login[0] != "1") //로그인 여부확인
                 {
-                    login_IDorPW.GetComponent<Text>().text = String.Format("아이디 또는 비밀번호 틀림");
+                    login_IDorPW.GetComponent<Text>().text = "아이디 또는 비밀번호 틀림";
 
                     string log_date = DateTime.Now.ToString("yyyy-MM-dd HH.mm.ss");
                     WWWForm wwlogin = new WWWForm();
-                    wwlogin.AddField("user_id", idText.ToString());
+                    wwlogin.AddField("user_id", idText);
                     wwlogin.AddField("log_date", log_date);
-                    wwlogin.AddField("user_pw", pwText.ToString());
+                    wwlogin.AddField("user_pw", pwText);
                     wwlogin.AddField("key", "login");
 
                     WWW l_url = new WWW(address + "/Login.php", wwlogin);
@@ -760,7 +760,7 @@ public class UImanager : MonoBehaviour
             }
             else if (c_dict == null)
                 {
-                    login_IDorPW.GetComponent<Text>().text = String.Format("아이디 또는 비밀번호 틀림");
+                    login_IDorPW.GetComponent<Text>().text = "아이디 또는 비밀번호 틀림";
                     login_IDorPW.SetActive(true);
                 }
         }
@@ -831,12 +831,12 @@ public class UImanager : MonoBehaviour
         ceoWorkzonDropdown[1].options.Clear();
         for (int i = 0; i < Zone_1.Count; i++)
         {
-            ceoWorkzonDropdown[0].options.Add(new Dropdown.OptionData("" + Zone_1[i] + ""));
+            ceoWorkzonDropdown[0].options.Add(new Dropdown.OptionData(Zone_1[i]));
         }
 
         for (int i = 0; i < Zone_2.Count; i++)
         {
-            ceoWorkzonDropdown[1].options.Add(new Dropdown.OptionData("" + Zone_2[i] + ""));
+            ceoWorkzonDropdown[1].options.Add(new Dropdown.OptionData(Zone_2[i]));
         }
     }
 
@@ -917,8 +917,8 @@ public class UImanager : MonoBehaviour
         }
         for (int x = 0; x < Zone_2.Count; x++)
         {
-            carStanding_2.options.Add(new Dropdown.OptionData("" + Zone_2[x] + ""));
-            ceoWorkzonDropdown[1].options.Add(new Dropdown.OptionData("" + Zone_2[x] + ""));
+            carStanding_2.options.Add(new Dropdown.OptionData(Zone_2[x]));
+            ceoWorkzonDropdown[1].options.Add(new Dropdown.OptionData(Zone_2[x]));
         }
     }
 
@@ -928,11 +928,11 @@ public class UImanager : MonoBehaviour
         carStanding_2.options.Clear();
         for (int i = 0; i < Zone_1.Count; i++)
         {
-            carStanding_1.options.Add(new Dropdown.OptionData("" + Zone_1[i] + ""));
+            carStanding_1.options.Add(new Dropdown.OptionData(Zone_1[i]));
         }
         for (int i = 0; i < Zone_2.Count; i++)
         {
-            carStanding_2.options.Add(new Dropdown.OptionData("" + Zone_2[i] + ""));
+            carStanding_2.options.Add(new Dropdown.OptionData(Zone_2[i]));
         }
     }
 
@@ -1013,8 +1013,8 @@ public class UImanager : MonoBehaviour
         }
         for (int x = 0; x < Zone_2.Count; x++)
         {
-            carStanding_2.options.Add(new Dropdown.OptionData("" + Zone_2[x] + ""));
-            ceoWorkzonDropdown[1].options.Add(new Dropdown.OptionData("" + Zone_2[x] + ""));
+            carStanding_2.options.Add(new Dropdown.OptionData(Zone_2[x]));
+            ceoWorkzonDropdown[1].options.Add(new Dropdown.OptionData(Zone_2[x]));
         }
     }
 
@@ -1131,8 +1131,7 @@ public class UImanager : MonoBehaviour
         {
             string address = DataClass.address;
             List<string> addInfo = new List<string>(); // 개인정보 전송
-            string[] phpAddInfo = new string[0];    //항목별 구분
-            phpAddInfo = new string[] { "user_id", "user_pw", "user_name", "user_phone", "user_carno", "user_caryear", "user_part", "user_sec", "user_sec1", "user_sec2", "user_joindate" }; //항목별 구분
+            string[] phpAddInfo = new string[] { "user_id", "user_pw", "user_name", "user_phone", "user_carno", "user_caryear", "user_part", "user_sec", "user_sec1", "user_sec2", "user_joindate" }; //항목별 구분
             addInfo.Add(User_id);
             addInfo.Add(User_pw);
             addInfo.Add(User_name);
@@ -1148,7 +1147,7 @@ public class UImanager : MonoBehaviour
             WWWForm ccform = new WWWForm();
             for (int i = 0; i < phpAddInfo.Length; i++)
             {
-                ccform.AddField(phpAddInfo[i].ToString(), addInfo[i]);
+                ccform.AddField(phpAddInfo[i], addInfo[i]);
             }
             ccform.AddField("waypoint", "driver_input");
 
@@ -1180,8 +1179,7 @@ public class UImanager : MonoBehaviour
         else
         {
             List<string> addInfo = new List<string>(); // 개인정보 전송
-            string[] phpAddInfo = new string[0];    //항목별 구분
-            phpAddInfo = new string[] { "user_id", "user_pw", "user_name", "user_phone", "ceo_addr", "ceo_peo", "ceo_peono", "user_sec", "user_sec1", "user_sec2", "user_joindate" }; //항목별 구분
+            string[] phpAddInfo = new string[] { "user_id", "user_pw", "user_name", "user_phone", "ceo_addr", "ceo_peo", "ceo_peono", "user_sec", "user_sec1", "user_sec2", "user_joindate" }; //항목별 구분
             addInfo.Add(User_id);
             addInfo.Add(User_pw);
             addInfo.Add(User_name);
@@ -1197,7 +1195,7 @@ public class UImanager : MonoBehaviour
             WWWForm ccform = new WWWForm();
             for (int i = 0; i < phpAddInfo.Length; i++)
             {
-                ccform.AddField(phpAddInfo[i].ToString(), addInfo[i]);
+                ccform.AddField(phpAddInfo[i], addInfo[i]);
             }
             ccform.AddField("waypoint", "ceo_input");
 

@@ -106,8 +106,8 @@ namespace MIRITIA.SerialLibrary
             }
             else
             {
-                serialportconfiginfo += m_Port.ToString();
-                serialbaudconfiginfo += m_Baud.ToString();
+                serialportconfiginfo += m_Port;
+                serialbaudconfiginfo += m_Baud;
                 serialpitchmaxleftinfo += m_pitchMaxLeft.ToString();
                 serialpitchmaxrightinfo += m_pitchMaxRight.ToString();
                 serialrollmaxupinfo += m_rollMaxUp.ToString();
