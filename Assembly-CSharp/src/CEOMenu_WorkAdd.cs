@@ -512,9 +512,9 @@ public class CEOMenu_WorkAdd : MonoBehaviour
             int time_num2 = Convert.ToInt32(time_start_end[2].text);
             if (time_num1 > time_num2)
             {
-                string guesangki = time_eng1;
+                string time_temp = time_eng1;
                 time_eng1 = time_eng2;
-                time_eng2 = guesangki;
+                time_eng2 = time_temp;
             }
 
             aurl.AddField("carry_time", time_eng1);
@@ -712,9 +712,9 @@ public class CEOMenu_WorkAdd : MonoBehaviour
     {
         typenumber = 0;
         List<string> datelist = new List<string>();
-        List<int> moneyString = new List<int>();
+        List<int> money = new List<int>();
         List<string> searchingList = new List<string>();
-        moneyString.Clear();
+        money.Clear();
         List<string> loadworkID = new List<string>();
         List<string> loadworkName = new List<string>();
         List<string> loadworkAddr = new List<string>();
@@ -906,8 +906,8 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                 }
                 if (loadworkMoney[i] != null)
                 {
-                    moneyString.Add(Convert.ToInt32(loadworkMoney[i]));
-                    viewItemPrefabTextSet[6].text = moneyString[moneyString.Count - 1].ToString("#,#");
+                    money.Add(Convert.ToInt32(loadworkMoney[i]));
+                    viewItemPrefabTextSet[6].text = money[money.Count - 1].ToString("#,#");
                 }
                 else
                 {
@@ -1063,8 +1063,8 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                 }
                 if (w_work_money[i] != null)
                 {
-                    moneyString.Add(Convert.ToInt32(w_work_money[i]));
-                    viewItemPrefabTextSet[6].text = moneyString[moneyString.Count - 1].ToString("#,#");
+                    money.Add(Convert.ToInt32(w_work_money[i]));
+                    viewItemPrefabTextSet[6].text = money[money.Count - 1].ToString("#,#");
                 }
                 else
                 {
@@ -1158,7 +1158,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
         add_list_state.Clear();
         add_list_sign.Clear();
 
-        StartCoroutine(SupportButton1(work_id));
+        StartCoroutine(Request_driver_work_id(work_id));
         carry_end = carry_ends;
         carry_cnt = carry_cnts;
 
@@ -1173,7 +1173,7 @@ public class CEOMenu_WorkAdd : MonoBehaviour
     /// <summary>
     /// request_driver_work_id
     /// </summary>
-    IEnumerator SupportButton1(string work_id)
+    IEnumerator Request_driver_work_id(string work_id)
     {
         WWWForm sform = new WWWForm();
         sform.AddField("work_id", work_id);
@@ -1597,8 +1597,8 @@ public class CEOMenu_WorkAdd : MonoBehaviour
 
         List<string> locationList = new List<string>();
         List<string> CarNumber = new List<string>();
-        List<string> DrvierName = new List<string>();
-        List<string> DrvierPhone = new List<string>();
+        List<string> DriverName = new List<string>();
+        List<string> DriverPhone = new List<string>();
 
 
         WWWForm GPSurl = new WWWForm();
@@ -1640,13 +1640,13 @@ public class CEOMenu_WorkAdd : MonoBehaviour
                 foreach (IDictionary rows in row)
                 {
                     CarNumber.Add((string)rows["user_carno"]);
-                    DrvierName.Add((string)rows["user_name"]);
-                    DrvierPhone.Add((string)rows["user_phone"]);
+                    DriverName.Add((string)rows["user_name"]);
+                    DriverPhone.Add((string)rows["user_phone"]);
                 }
             }
             driverInfoText[0].text = "차량 번호 :  " + CarNumber[0].ToString();
-            driverInfoText[1].text = "이       름 :  " + DrvierName[0].ToString();
-            driverInfoText[2].text = "연  락  처 :  " + DrvierPhone[0].ToString();
+            driverInfoText[1].text = "이       름 :  " + DriverName[0].ToString();
+            driverInfoText[2].text = "연  락  처 :  " + DriverPhone[0].ToString();
         }
         else if (d_url.text == "no")
         {

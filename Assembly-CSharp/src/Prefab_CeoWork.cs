@@ -58,8 +58,8 @@ public class Prefab_CeoWork : MonoBehaviour
     public void GPS_START()
     {
         string user_id, work_id;
-        user_id = w_Addlist_Scroll_Item_s[4].text;
-        work_id = w_Addlist_Scroll_Item_s[5].text;
-        CEO_Obj.GetComponent<CEOMenu_WorkAdd>().GPSGroupON(user_id, work_id);
+        work_id = w_Addlist_Scroll_Item_s[4].text;
+        user_id = w_Addlist_Scroll_Item_s[5].text;
+        CEO_Obj.GetComponent<CEOMenu_WorkAdd>().GPSGroupON(work_id, user_id);
     }
 }

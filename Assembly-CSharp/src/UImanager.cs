@@ -44,8 +44,8 @@ public class UImanager : MonoBehaviour
     private string[] carStn2_9;
     private string[] carStn2_10;
 
-    private int cP;
-    private int acP;
+    private int checkZone;
+    private int AcheckZone;
 
     private int idCheck;
     private int pwCheck;
@@ -346,8 +346,8 @@ public class UImanager : MonoBehaviour
         carStanding_2.value = 9;
         ceoWorkzonDropdown[0].value = 9;
         ceoWorkzonDropdown[1].value = 9;
-        cP = 9;
-        acP = 9;
+        checkZone = 9;
+        AcheckZone = 9;
         carStanding_1.options.Clear();
         carStanding_2.options.Clear();
         ceoWorkzonDropdown[0].options.Clear();
@@ -842,14 +842,14 @@ public class UImanager : MonoBehaviour
 
     public IEnumerator CeoDropdownRealCheck()
     {
-        cP = ceoWorkzonDropdown[0].value;
+        checkZone = ceoWorkzonDropdown[0].value;
         yield return new WaitForEndOfFrame();
-        acP = ceoWorkzonDropdown[0].value;
+        AcheckZone = ceoWorkzonDropdown[0].value;
 
-        if (cP != acP)
+        if (checkZone != AcheckZone)
         {
-            cP = acP;
-            CeoDropdownRealChang(cP);
+            checkZone = AcheckZone;
+            CeoDropdownRealChang(checkZone);
         }
         else
         {
@@ -876,44 +876,44 @@ public class UImanager : MonoBehaviour
         ceoWorkzonDropdown[1].value = 9;
         carStanding_2.options.Clear();
         ceoWorkzonDropdown[1].options.Clear();
-        string[] index = null;
+        string[] carStn2 = null;
 
         switch (i)
         {
             case 0:
-                index = carStn2_1;
+                carStn2 = carStn2_1;
                 break;
             case 1:
-                index = carStn2_2;
+                carStn2 = carStn2_2;
                 break;
             case 2:
-                index = carStn2_3;
+                carStn2 = carStn2_3;
                 break;
             case 3:
-                index = carStn2_4;
+                carStn2 = carStn2_4;
                 break;
             case 4:
-                index = carStn2_5;
+                carStn2 = carStn2_5;
                 break;
             case 5:
-                index = carStn2_6;
+                carStn2 = carStn2_6;
                 break;
             case 6:
-                index = carStn2_7;
+                carStn2 = carStn2_7;
                 break;
             case 7:
-                index = carStn2_8;
+                carStn2 = carStn2_8;
                 break;
             case 8:
-                index = carStn2_9;
+                carStn2 = carStn2_9;
                 break;
             case 9:
-                index = carStn2_10;
+                carStn2 = carStn2_10;
                 break;
         }
-        for (int x = 0; x < index.Length; x++)
+        for (int x = 0; x < carStn2.Length; x++)
         {
-            Zone_2.Add(index[x]);
+            Zone_2.Add(carStn2[x]);
         }
         for (int x = 0; x < Zone_2.Count; x++)
         {
@@ -938,14 +938,14 @@ public class UImanager : MonoBehaviour
 
     public IEnumerator DropdownRealCheck()
     {
-        cP = carStanding_1.value;
+        checkZone = carStanding_1.value;
         yield return new WaitForEndOfFrame();
-        acP = carStanding_1.value;
+        AcheckZone = carStanding_1.value;
 
-        if (cP != acP)
+        if (checkZone != AcheckZone)
         {
-            cP = acP;
-            DropdownRealChang(cP);
+            checkZone = AcheckZone;
+            DropdownRealChang(checkZone);
         }
         else
         {
@@ -972,44 +972,44 @@ public class UImanager : MonoBehaviour
         carStanding_2.value = 9;
         carStanding_2.options.Clear();
         ceoWorkzonDropdown[1].options.Clear();
-        string[] index = null;
+        string[] carStn2 = null;
 
         switch (i)
         {
             case 0:
-                index = carStn2_1;
+                carStn2 = carStn2_1;
                 break;
             case 1:
-                index = carStn2_2;
+                carStn2 = carStn2_2;
                 break;
             case 2:
-                index = carStn2_3;
+                carStn2 = carStn2_3;
                 break;
             case 3:
-                index = carStn2_4;
+                carStn2 = carStn2_4;
                 break;
             case 4:
-                index = carStn2_5;
+                carStn2 = carStn2_5;
                 break;
             case 5:
-                index = carStn2_6;
+                carStn2 = carStn2_6;
                 break;
             case 6:
-                index = carStn2_7;
+                carStn2 = carStn2_7;
                 break;
             case 7:
-                index = carStn2_8;
+                carStn2 = carStn2_8;
                 break;
             case 8:
-                index = carStn2_9;
+                carStn2 = carStn2_9;
                 break;
             case 9:
-                index = carStn2_10;
+                carStn2 = carStn2_10;
                 break;
         }
-        for (int x = 0; x < index.Length; x++)
+        for (int x = 0; x < carStn2.Length; x++)
         {
-            Zone_2.Add(index[x]);
+            Zone_2.Add(carStn2[x]);
         }
         for (int x = 0; x < Zone_2.Count; x++)
         {
@@ -1385,10 +1385,10 @@ public class UImanager : MonoBehaviour
         }
         if (w_addlist_menu.activeInHierarchy && !w_addlist_drivers_info.activeInHierarchy && !GPS_.activeInHierarchy)
         {
-            GameObject[] destoryObjs = GameObject.FindGameObjectsWithTag("Ceo_AddOkList_Item");
-            for (int i = 0; i < destoryObjs.Length; i++)
+            GameObject[] destroyObjs = GameObject.FindGameObjectsWithTag("Ceo_AddOkList_Item");
+            for (int i = 0; i < destroyObjs.Length; i++)
             {
-                Destroy(destoryObjs[i]);
+                Destroy(destroyObjs[i]);
             }
             w_addlist_menu.SetActive(false);
             BackButton.SetActive(true);
@@ -1401,10 +1401,10 @@ public class UImanager : MonoBehaviour
         if (w_addlist_drivers_info.activeInHierarchy)
         {
 
-            GameObject[] destoryObjs = GameObject.FindGameObjectsWithTag("Driver_Info_Item");
-            for (int i = 0; i < destoryObjs.Length; i++)
+            GameObject[] destroyObjs = GameObject.FindGameObjectsWithTag("Driver_Info_Item");
+            for (int i = 0; i < destroyObjs.Length; i++)
             {
-                Destroy(destoryObjs[i]);
+                Destroy(destroyObjs[i]);
             }
             w_addlist_drivers_info.SetActive(false);
         }
@@ -1417,10 +1417,10 @@ public class UImanager : MonoBehaviour
 
     public void Driver_UI_System(int i)
     {
-        GameObject[] destoryObjs = GameObject.FindGameObjectsWithTag("Driver_Info_Item");
-        for (int x = 0; x < destoryObjs.Length; x++)
+        GameObject[] destroyObjs = GameObject.FindGameObjectsWithTag("Driver_Info_Item");
+        for (int x = 0; x < destroyObjs.Length; x++)
         {
-            DestroyObject(destoryObjs[x]);
+            DestroyObject(destroyObjs[x]);
         }
 
         switch (i)
