@@ -1,4 +1,4 @@
-// Jobs 10-17: the CEO registers works, lists them, searches, approves applicants, re-registers,
+// The CEO registers works, lists them, searches, approves applicants, re-registers,
 // and looks at a driver's profile and position.
 using System;
 using Xunit;

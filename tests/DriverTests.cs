@@ -1,4 +1,4 @@
-// Jobs 18-25: the driver's site list, applying, waiting sites, history, positions, map panel,
+// The driver's site list, applying, waiting sites, history, positions, map panel,
 // the dropdown scroll and the driver pages.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Job 26: the serial gyro library against the device stand-in (stubs/gyro-device.sh).
+// The serial gyro library against the device stand-in (stubs/gyro-device.sh).
 using System;
 using System.Diagnostics;
 using System.IO;

@@ -1,4 +1,4 @@
-// Jobs 1-9: start, log in, remember login, sign-up, ID check, back and log out, quit, info menu.
+// Start, log in, remember login, sign-up, ID check, back and log out, quit, info menu.
 using Xunit;
 
 public class StartTests
